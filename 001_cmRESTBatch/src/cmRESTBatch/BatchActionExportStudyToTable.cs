@@ -56,7 +56,7 @@ namespace cmRestBatch
 
             // A failed call is treated the same whether the server returns a non-Ok status or an
             // Error member in the JSON.
-            if ((ldapRes.mResultStatus != PdResult.Status.Ok) || (ldapRes.mJson["Error"] != null))
+            if ((ldapRes.mResultStatus != PdResult.Status.Success) || (ldapRes.mJson["Error"] != null))
             {
                 Log( ": ExportStudyToTable error: ", ldapRes, System.Diagnostics.EventLogEntryType.Error);
             }

@@ -33,7 +33,7 @@ namespace cmRestBatch
 
             // Expect a JSON like: ... or if error:
             // { "mJson" : "{ "Error": true, "message": "Unable to find correct LDAP values for account testUser3", "status": "Error"} }
-            if ((ldapRes.mResultStatus != PdResult.Status.Ok) || (ldapRes.mJson["Error"] != null))
+            if ((ldapRes.mResultStatus != PdResult.Status.Success) || (ldapRes.mJson["Error"] != null))
             {
                 Log( ": LdapUserUpdate error: ", ldapRes, System.Diagnostics.EventLogEntryType.Error);
             }

@@ -32,7 +32,7 @@ namespace cmRestBatch
             PdJsonResult ldapRes = aRest.ImportXmlToDb(XmlToDb);
 
             // Failures are only logged; the result goes back to Main, which does not check it.
-            if ((ldapRes.mResultStatus != PdResult.Status.Ok) || (ldapRes.mJson["Error"] != null))
+            if ((ldapRes.mResultStatus != PdResult.Status.Success) || (ldapRes.mJson["Error"] != null))
             {
                 Log( ": ImportXmlToDb error: ", ldapRes, System.Diagnostics.EventLogEntryType.Error);
             }

@@ -60,7 +60,7 @@ namespace cmRestBatch
                 {
                     BatchAction.Log($"{lJobObj.UserGroup}/{lJobObj.Description}: ERROR: Login() returned null", EventLogEntryType.Error);
                 }
-                else if (lLogin.mResultStatus != VelvoMex.Internet.PdResult.Status.eSuccess || lLogin.mJson["Error"] != null)
+                else if (lLogin.mResultStatus != VelvoMex.Internet.PdResult.Status.Success || lLogin.mJson["Error"] != null)
                 {
                     lJobObj.Log($"{lJobObj.UserGroup}/{lJobObj.Description}: ERROR: General login error. ", lLogin, EventLogEntryType.Error);
                 }

@@ -28,6 +28,9 @@ namespace cmRESTBatch
             // Make sure we got an URL and a .csv filename in args.
             if ((aArgs.Length != 2) || !File.Exists(aArgs[1]))
             {
+                Console.WriteLine("cmRESTBatch (c) 2024 SampleVendor | www.samplevendor.example");
+                Console.WriteLine("App does not contain help screen. Contact SampleVendor for documentation");
+                Console.WriteLine("Errors are written to EventLog/SampleVendor");
                 BatchAction.Log("Enter REST URL as first argument and full CSV filename as second argument.", EventLogEntryType.Error);
                 return 1;
             }
@@ -71,7 +74,11 @@ namespace cmRESTBatch
                 PdJsonResult jres = vRest.Login();
 
                 // Check for reported errors in JSON. Log and continue.
-                if ((jres.mResultStatus == VelvoMex.Internet.PdResult.Status.Ok) && (jres.mJson["Error"] == null))
+                if (jres == null)
+                {
+                    BatchAction.Log($"{vBatchAction.UserGroup}/{vBatchAction.Description}: ERROR: Login() returned null", EventLogEntryType.Error);
+                }
+                else if ((jres.mResultStatus == VelvoMex.Internet.PdResult.Status.Success) && (jres.mJson["Error"] == null))
                 {
                     // The try/finally makes sure Logout runs even when Execute throws, though the
                     // exception still ends the whole run.

@@ -31,7 +31,7 @@ namespace cmRestBatch.cmRestBatch
         {
             PdJsonResult ldapRes = aRest.VersionNh();
 
-            if ((ldapRes.mResultStatus != PdResult.Status.Ok) || (ldapRes.mJson["Error"] != null))
+            if ((ldapRes.mResultStatus != PdResult.Status.Success) || (ldapRes.mJson["Error"] != null))
             {
                 Log( ": BatchActionVersion error: ", ldapRes, System.Diagnostics.EventLogEntryType.Error);
             }
