@@ -83,7 +83,8 @@ namespace VelvoMex.Internet
 			Badurl,
 			Badjson,
 			Badrequest,
-			Notfound
+			Notfound,
+			Error
 		}
 
 	}

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using Newtonsoft.Json.Linq;
-using VelvoMex.Internet.RestClient;
 
 namespace VelvoMex.MapMagicCMO {
 	public partial class EditMmSettingsDialog : Form {

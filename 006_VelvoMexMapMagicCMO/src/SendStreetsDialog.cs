@@ -261,7 +261,7 @@ namespace VelvoMex.MapMagicCMO
             // A login is needed before study creation. A null result or an "Error" entry in the
             // JSON both count as failure.
             var jret = await Login(false, new SettingsDialog(), Owner);
-            if ((jret?.mResultStatus != PdResult.ResultStatus.Success) || (jret.mJson["Error"] != null))
+            if ((jret?.mResultStatus != PdResult.Status.Success) || (jret.mJson["Error"] != null))
             {
                 MessageBox.Show(Owner, "Login error. Please check Login Settings.");
                 return;

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Reflection;
 using VelvoMex.Encryption;
-using CmRestCmds;
 using Newtonsoft.Json.Linq;
 using System.Xml.Linq;
 using System.Globalization;
@@ -157,7 +156,7 @@ namespace VelvoMex.MapMagicCMO
                     // cancelled, nothing to do
                     return;
                 }
-                else if (lResult.mResultStatus == VelvoMex.Internet.PdResult.Status.OK && lResult.mJson["Error"] == null)
+                else if (lResult.mResultStatus == VelvoMex.Internet.PdResult.Status.Success && lResult.mJson["Error"] == null)
                 {
                     // Valid only when the status is OK and the JSON has no "Error" key.
                     lIsValid = true;
@@ -467,7 +466,7 @@ namespace VelvoMex.MapMagicCMO
             if (VersionHelper.NeedNewerCrashMagicVersion(aBaseUrl, this.Owner))
             {
                 VersionDialog lVersionBox = new VersionDialog();
-                lVersionBox.SetWarningText(VersionDialog.Apps.Cm, VersionHelper.mCrashMagicCurrentVersion, new Version(VersionHelper.mCrashMagicMinVersion), VersionHelper.mCrashMagicVersionLink);
+                lVersionBox.SetWarningText(VersionDialog.Apps.Cm, VersionHelper.mCrashMagicCurrentVersion, new Version(VersionHelper.CrashMagicAtLeastVersion), VersionHelper.mCrashMagicVersionLink);
                 if (!lVersionBox.Visible)
                     lVersionBox.Show(this.Owner);
                 cmb_UserGroup.Items.Clear();
@@ -477,7 +476,7 @@ namespace VelvoMex.MapMagicCMO
             }
 
             string baseUrlAddition = aBaseUrl.EndsWith("/") ? "" : "/";
-            var lCmCmds = new CmRestCmds.CmRestCmds(aBaseUrl + baseUrlAddition + "REST/4.0/", "", "", "", "", "", VersionHelper.GetVersion());
+            var lCmCmds = new VelvoMex.CmRestCmds(aBaseUrl + baseUrlAddition + "REST/4.0/", "", "", "", "", "", VersionHelper.GetVersion());
 
             // look up user groups
             var LProgress = new ContactingServerDialog("Getting user groups...");
@@ -494,7 +493,7 @@ namespace VelvoMex.MapMagicCMO
 
             // Failure means no result, a non-OK status, or an "Error" key in the JSON. The raw
             // JSON is appended to the message.
-            if (lGroupResult == null || lGroupResult.mResultStatus != VelvoMex.Internet.PdResult.Status.OK ||
+            if (lGroupResult == null || lGroupResult.mResultStatus != VelvoMex.Internet.PdResult.Status.Success ||
                 lGroupResult.mJson["Error"] != null)
             {
                 string lMessage = "Unable to retrieve user groups. Ensure your have entered a valid base URL.";

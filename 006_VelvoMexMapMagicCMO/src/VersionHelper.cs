@@ -44,7 +44,7 @@ namespace VelvoMex.MapMagicCMO
             System.Version version = VelvoMex.MapMagicCMO.VersionHelper.GetVersion();
             string trailingslash = (aBaseUrl.EndsWith("/") ? "" : "/");
 
-            VelvoMex.MapMagicCMO.CmRestCmds cmhelper = new VelvoMex.MapMagicCMO.CmRestCmds(aBaseUrl + trailingslash + "REST/4.0/", "", "", "", "", "", GetVersion());
+            VelvoMex.CmRestCmds cmhelper = new VelvoMex.CmRestCmds(aBaseUrl + trailingslash + "REST/4.0/", "", "", "", "", "", GetVersion());
             PdJsonResult jsonVersion = cmhelper.VersionNhExt(MapMagicProductName);
             if (jsonVersion.mResultStatus == PdResult.Status.Success)
             {
@@ -90,7 +90,7 @@ namespace VelvoMex.MapMagicCMO
             mCmVersionUrl = aBaseUrl;
             string trailingslash = (aBaseUrl.EndsWith("/") ? "" : "/");
 
-            VelvoMex.MapMagicCMO.CmRestCmds cmhelper = new VelvoMex.MapMagicCMO.CmRestCmds(aBaseUrl + trailingslash + "REST/4.0/", "", "", "", "", "", GetVersion());
+            VelvoMex.CmRestCmds cmhelper = new VelvoMex.CmRestCmds(aBaseUrl + trailingslash + "REST/4.0/", "", "", "", "", "", GetVersion());
             PdJsonResult jsonVersion = cmhelper.VersionNh();
             if (jsonVersion.mResultStatus == PdResult.Status.Success)
             {
