@@ -491,13 +491,13 @@ namespace VelvoMex.MapMagicCMO {
 		public void SetLayerAndFieldNames(Dictionary<string, List<string>> aLayerFieldNames) {
 			foreach (string layerName in aLayerFieldNames.Keys) {
 				int crashRow = dgv_CrashLayers.Rows.Add();
-				dgv_CrashLayers.Rows[crashRow].Cells[SelectCol] = new DataGridViewCheckBoxCell(false);
+				dgv_CrashLayers.Rows[crashRow].Cells[SelectCol].Value = false;
 				dgv_CrashLayers.Rows[crashRow].Cells[LayerCol].Value = layerName;
 				int centerRow = dgv_CenterLayers.Rows.Add();
-				dgv_CenterLayers.Rows[centerRow].Cells[SelectCol] = new DataGridViewCheckBoxCell(false);
+				dgv_CenterLayers.Rows[centerRow].Cells[SelectCol].Value = false;
 				dgv_CenterLayers.Rows[centerRow].Cells[LayerCol].Value = layerName;
 				int nodeRow = dgv_NodeLayers.Rows.Add();
-				dgv_NodeLayers.Rows[nodeRow].Cells[SelectCol] = new DataGridViewCheckBoxCell(false);
+				dgv_NodeLayers.Rows[nodeRow].Cells[SelectCol].Value = false;
 				dgv_NodeLayers.Rows[nodeRow].Cells[LayerCol].Value = layerName;
 				var caseCombo = (DataGridViewComboBoxCell)dgv_CrashLayers.Rows[crashRow].Cells[CaseIdCol];
 				var nodeCombo = (DataGridViewComboBoxCell)dgv_NodeLayers.Rows[nodeRow].Cells[NodeIdCol];
