@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using ESRI.ArcGIS.ArcMapUI;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Framework;
+using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.StandIn;
 using MapMagicForArcMap10REST;
 using MapMagicForArcMap10REST.Internal;
@@ -112,6 +114,44 @@ namespace MapMagic.Tests
             Assert.Equal(new[] { "N101" }, Collect(lButton, "Safety/Nodes", "NODE_ID"));
             var lError = Assert.Throws<Exception>(() => Collect(lButton, "Safety/Nodes", "NODE"));
             Assert.Equal("Send Node: Node Id Field not found", lError.InnerException.InnerException.Message);
+        }
+
+        static EnvelopeClass Envelope(double aXMin, double aYMin, double aXMax, double aYMax)
+        {
+            var lEnvelope = new EnvelopeClass { SpatialReference = new SpatialReference { FactoryCode = 2232 } };
+            lEnvelope.PutCoords(aXMin, aYMin, aXMax, aYMax);
+            return lEnvelope;
+        }
+
+        [Fact]
+        public void SendStreetsFindsTheStreetsNearThePointAndPairsThem()
+        {
+            var lStreets = Layer("Streets", "PREFIX,NAME,POSTFIX", true, ",MAIN,ST", "W,OAK,ST", ",1ST,AVE");
+            lStreets.Features[0].Shape = new List<double[]> { new[] { 0.0, 100 }, new[] { 1000.0, 100 } };
+            lStreets.Features[1].Shape = new List<double[]> { new[] { 0.0, 500 }, new[] { 1000.0, 500 } };
+            lStreets.Features[2].Shape = new List<double[]> { new[] { 200.0, 0 }, new[] { 200.0, 1000 } };
+            var lTool = new SendStreetsTool();
+            var lNames = new List<string>();
+            CallPrivate(lTool, "ProcessLayer", "", lStreets, "streets", new[] { "PREFIX", "NAME", "POSTFIX" }, Envelope(195, 95, 205, 105), lNames);
+            Assert.Equal(new[] { "MAIN ST", "1ST AVE" }, lNames);
+            CallPrivate(lTool, "ProcessLayer", "", lStreets, "Streets", new[] { "", "NAME", "" }, Envelope(190, 490, 210, 510), lNames);
+            Assert.Equal(new[] { "MAIN ST", "1ST AVE", "OAK", "1ST" }, lNames);
+
+            var lPairs = (List<List<string>>)CallPrivate(lTool, "GetIntersections", new List<string> { "A", "B", "C" });
+            Assert.Equal(new[] { "A & B", "A & C", "B & C" }, lPairs.Select(aPair => aPair[0] + " & " + aPair[1]));
+            Assert.Empty((List<List<string>>)CallPrivate(lTool, "GetIntersections", new List<string> { "A" }));
+            var lError = Assert.Throws<Exception>(() => CallPrivate(lTool, "ProcessLayer", "", lStreets, "Streets", new[] { "STREET" }, Envelope(0, 0, 1000, 1000), lNames));
+            Assert.Equal("Send Streets: Street Name Field not found", lError.Message);
+        }
+
+        [Fact]
+        public void SendRectangleHandsTheDialogTheProjectedRectangle()
+        {
+            var lDialog = typeof(SendRectTool).Assembly.GetType("MapMagicForArcMap10REST.MmGlobal").GetField("mSendRectDialog").GetValue(null);
+            Func<string, string> Box = aName => ((TextBox)lDialog.GetType().GetField(aName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(lDialog)).Text;
+            CallPrivate(new SendRectTool(), "SetRectangle", Envelope(3141000, 1696000, 3142500, 1695500), "2232");
+            Assert.Equal(new[] { "3141000", "1695500", "3142500", "1696000" }, new[] { Box("tb_Xmin"), Box("tb_Ymin"), Box("tb_Xmax"), Box("tb_Ymax") });
+            Assert.Throws<NotSupportedException>(() => CallPrivate(new SendRectTool(), "SetRectangle", Envelope(0, 0, 1, 1), "4326"));
         }
 
         [Fact]

@@ -3,7 +3,9 @@
 // over an in-memory map; the host program (../Host) loads the add-in.
 using System;
 using ESRI.ArcGIS.Carto;
+using ESRI.ArcGIS.Display;
 using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.GISClient;
 
 namespace ESRI.ArcGIS.Framework
@@ -41,6 +43,7 @@ namespace ESRI.ArcGIS.ArcMapUI
     public interface IMxDocument
     {
         IMap FocusMap { get; }
+        IActiveView ActiveView { get; }
     }
 
     public interface IDocumentEvents_Event
@@ -60,8 +63,14 @@ namespace ESRI.ArcGIS.Carto
         ILayer this[int aIndex] { get; }
     }
 
+    public interface IActiveView
+    {
+        IScreenDisplay ScreenDisplay { get; }
+    }
+
     public interface IMap
     {
+        ISpatialReference SpatialReference { get; }
         int LayerCount { get; }
         ILayerList Layer { get; }
         ILayer get_Layer(int aIndex);
@@ -77,6 +86,7 @@ namespace ESRI.ArcGIS.Carto
     public interface IFeatureLayer : ILayer
     {
         bool Visible { get; }
+        IFeatureCursor Search(IQueryFilter aFilter, bool aRecycling);
     }
 
     public interface ILayerFields
@@ -114,6 +124,19 @@ namespace ESRI.ArcGIS.Geodatabase
 {
     public interface IQueryFilter
     {
+    }
+
+    public interface ISpatialFilter : IQueryFilter
+    {
+        IGeometry Geometry { get; set; }
+    }
+
+    /// <summary>
+    /// Selects the features whose shape meets the filter's geometry (an envelope here).
+    /// </summary>
+    public class SpatialFilterClass : ISpatialFilter
+    {
+        public IGeometry Geometry { get; set; }
     }
 
     public interface IField
@@ -157,18 +180,115 @@ namespace ESRI.ArcGIS.GISClient
 
 namespace ESRI.ArcGIS.Geometry
 {
-    public interface IPoint
+    public interface ISpatialReference
+    {
+        int FactoryCode { get; }
+    }
+
+    public interface ISpatialReferenceFactory
+    {
+        ISpatialReference CreateProjectedCoordinateSystem(int aCode);
+    }
+
+    public class SpatialReferenceEnvironmentClass : ISpatialReferenceFactory
+    {
+        public ISpatialReference CreateProjectedCoordinateSystem(int aCode)
+        {
+            return new SpatialReference { FactoryCode = aCode };
+        }
+    }
+
+    public class SpatialReference : ISpatialReference
+    {
+        public int FactoryCode { get; set; }
+    }
+
+    public interface IGeometry
+    {
+        IEnvelope Envelope { get; }
+        ISpatialReference SpatialReference { get; set; }
+        void Project(ISpatialReference aSpatialReference);
+    }
+
+    public interface IPoint : IGeometry
     {
         double X { get; }
         double Y { get; }
     }
 
-    public interface IEnvelope
+    public interface IEnvelope : IGeometry
     {
         double XMin { get; }
         double YMin { get; }
         double XMax { get; }
         double YMax { get; }
+        void PutCoords(double aXMin, double aYMin, double aXMax, double aYMax);
+    }
+
+    /// <summary>
+    /// An envelope (a point is one with no extent). There is no projection engine here: projecting
+    /// to the spatial reference it already has leaves it as it is, any other one fails.
+    /// </summary>
+    public class EnvelopeClass : IEnvelope, IPoint
+    {
+        public double XMin { get; private set; }
+        public double YMin { get; private set; }
+        public double XMax { get; private set; }
+        public double YMax { get; private set; }
+        public double X => XMin;
+        public double Y => YMin;
+        public IEnvelope Envelope => this;
+        public ISpatialReference SpatialReference { get; set; }
+
+        public void PutCoords(double aXMin, double aYMin, double aXMax, double aYMax)
+        {
+            XMin = Math.Min(aXMin, aXMax);
+            YMin = Math.Min(aYMin, aYMax);
+            XMax = Math.Max(aXMin, aXMax);
+            YMax = Math.Max(aYMin, aYMax);
+        }
+
+        public void Project(ISpatialReference aSpatialReference)
+        {
+            if (SpatialReference?.FactoryCode != aSpatialReference?.FactoryCode)
+            {
+                throw new NotSupportedException("The ArcMap stand-in has no projection engine: cannot project from " + SpatialReference?.FactoryCode + " to " + aSpatialReference?.FactoryCode);
+            }
+        }
+    }
+}
+
+namespace ESRI.ArcGIS.Display
+{
+    public interface IDisplayTransformation
+    {
+        IPoint ToMapPoint(int aX, int aY);
+    }
+
+    public interface IScreenDisplay
+    {
+        IDisplayTransformation DisplayTransformation { get; }
+    }
+
+    public interface ISymbol
+    {
+    }
+
+    public interface IRubberBand
+    {
+        IGeometry TrackNew(IScreenDisplay aDisplay, ISymbol aSymbol);
+    }
+
+    /// <summary>
+    /// Tracks the rectangle the user drags on the map view from the mouse-down point to where the
+    /// button is released.
+    /// </summary>
+    public class RubberEnvelopeClass : IRubberBand
+    {
+        public IGeometry TrackNew(IScreenDisplay aDisplay, ISymbol aSymbol)
+        {
+            return ((StandIn.MapView)aDisplay).TrackRectangle();
+        }
     }
 }
 

@@ -1,7 +1,7 @@
 // Stand-in for ArcMap's map document: an in-memory map of group and feature layers with fields,
 // features (attribute values and a point or line shape) and a selection, read from a small XML map
 // file:
-// <Map Name=".." Extent="xmin ymin xmax ymax">
+// <Map Name=".." Extent="xmin ymin xmax ymax" SpatialReference="factory code">
 //   <Group Name="..">
 //     <Layer Name=".." Fields="A,B" Visible="true">
 //       <Feature Values="1,x" Shape="x y" Selected="true" />   (a line shape: "x1 y1, x2 y2")
@@ -13,6 +13,7 @@ using System.Xml.Linq;
 using ESRI.ArcGIS.ArcMapUI;
 using ESRI.ArcGIS.Carto;
 using ESRI.ArcGIS.Geodatabase;
+using ESRI.ArcGIS.Geometry;
 
 namespace ESRI.ArcGIS.StandIn
 {
@@ -21,6 +22,11 @@ namespace ESRI.ArcGIS.StandIn
         public string Name { get; private set; }
         public double[] Extent { get; private set; }
         public List<ILayer> Layers { get; } = new List<ILayer>();
+        public ISpatialReference SpatialReference { get; set; }
+        /// <summary>
+        /// The map view the host shows this map in.
+        /// </summary>
+        public MapView View { get; set; }
 
         public static MapDocument Load(string aFile)
         {
@@ -28,7 +34,8 @@ namespace ESRI.ArcGIS.StandIn
             var lDoc = new MapDocument
             {
                 Name = (string)lRoot.Attribute("Name"),
-                Extent = ((string)lRoot.Attribute("Extent") ?? "0 0 1 1").Split(' ').Select(aValue => double.Parse(aValue, CultureInfo.InvariantCulture)).ToArray()
+                Extent = ((string)lRoot.Attribute("Extent") ?? "0 0 1 1").Split(' ').Select(aValue => double.Parse(aValue, CultureInfo.InvariantCulture)).ToArray(),
+                SpatialReference = new SpatialReference { FactoryCode = (int?)lRoot.Attribute("SpatialReference") ?? 0 }
             };
             lDoc.Layers.AddRange(lRoot.Elements().Select(ReadLayer));
             return lDoc;
@@ -63,6 +70,7 @@ namespace ESRI.ArcGIS.StandIn
         }
 
         public IMap FocusMap => this;
+        public IActiveView ActiveView => View;
         public int LayerCount => Layers.Count;
         public ILayerList Layer => this;
         ILayer ILayerList.this[int aIndex] => Layers[aIndex];
@@ -91,6 +99,12 @@ namespace ESRI.ArcGIS.StandIn
 
         public ISelectionSet SelectionSet => this;
 
+        public IFeatureCursor Search(IQueryFilter aFilter, bool aRecycling)
+        {
+            var lArea = (aFilter as ISpatialFilter)?.Geometry?.Envelope;
+            return new FeatureCursor(Features.Where(aFeature => lArea == null || aFeature.Meets(lArea)));
+        }
+
         public void Search(IQueryFilter aFilter, bool aRecycling, out ICursor aCursor)
         {
             aCursor = new FeatureCursor(Features.Where(aFeature => aFeature.Selected).ToList());
@@ -113,6 +127,46 @@ namespace ESRI.ArcGIS.StandIn
         public bool Selected { get; set; }
 
         public IFields Fields => Layer;
+
+        /// <summary>
+        /// True when the point, or a segment of the line, lies in or crosses the envelope.
+        /// </summary>
+        public bool Meets(IEnvelope aArea)
+        {
+            Func<double[], bool> Inside = aPoint => aPoint[0] >= aArea.XMin && aPoint[0] <= aArea.XMax && aPoint[1] >= aArea.YMin && aPoint[1] <= aArea.YMax;
+            if (Shape.Any(Inside))
+            {
+                return true;
+            }
+            for (int i = 1; i < Shape.Count; i++)
+            {
+                // Clips the segment against the envelope (Liang-Barsky).
+                double[] lFrom = Shape[i - 1], lTo = Shape[i];
+                double lDx = lTo[0] - lFrom[0], lDy = lTo[1] - lFrom[1], lEnter = 0, lLeave = 1;
+                var lEdges = new[] { new[] { -lDx, lFrom[0] - aArea.XMin }, new[] { lDx, aArea.XMax - lFrom[0] }, new[] { -lDy, lFrom[1] - aArea.YMin }, new[] { lDy, aArea.YMax - lFrom[1] } };
+                bool lMisses = false;
+                foreach (var lEdge in lEdges)
+                {
+                    if (lEdge[0] == 0)
+                    {
+                        lMisses |= lEdge[1] < 0;
+                    }
+                    else if (lEdge[0] < 0)
+                    {
+                        lEnter = Math.Max(lEnter, lEdge[1] / lEdge[0]);
+                    }
+                    else
+                    {
+                        lLeave = Math.Min(lLeave, lEdge[1] / lEdge[0]);
+                    }
+                }
+                if (!lMisses && lEnter <= lLeave)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
         public object get_Value(int aIndex) => aIndex < Values.Count ? Values[aIndex] : "";
     }
 

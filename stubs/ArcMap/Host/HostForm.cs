@@ -1,7 +1,9 @@
 // Stand-in for the ArcMap host program: loads the add-in library its add-in configuration names,
 // calls Initialize on the add-in's [StartupObject] class with this application object, shows each
 // configured command as a toolbar button (Enabled kept from OnUpdate, OnClick on press), and lists
-// the map's layers and features, whose check boxes are the selection. No map rendering.
+// the map's layers and features, whose check boxes are the selection. A tool's button makes it the
+// current tool, which gets the mouse presses of the map view (right; no map rendering, the status
+// line shows the map coordinates under the mouse).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,9 +23,11 @@ namespace ESRI.ArcGIS.StandIn
     {
         readonly MapDocument mMap;
         readonly ToolStrip mToolbar = new ToolStrip();
-        readonly TreeView mLayers = new TreeView { Dock = DockStyle.Fill, CheckBoxes = true };
+        readonly TreeView mLayers = new TreeView { Dock = DockStyle.Left, Width = 330, CheckBoxes = true };
+        readonly MapView mMapView;
+        readonly Label mStatus = new Label { Dock = DockStyle.Bottom, Height = 20 };
         readonly Timer mUpdateTimer = new Timer { Interval = 500 };
-        readonly Dictionary<ToolStripButton, Button> mCommands = new Dictionary<ToolStripButton, Button>();
+        readonly Dictionary<ToolStripButton, IHostedCommand> mCommands = new Dictionary<ToolStripButton, IHostedCommand>();
         AddInEntryPoint mAddIn;
 
         [STAThread]
@@ -43,10 +47,15 @@ namespace ESRI.ArcGIS.StandIn
         {
             mMap = MapDocument.Load(aMapFile);
             Text = "ArcMap (stand-in) - " + mMap.Name;
-            Width = 700;
-            Height = 500;
+            Width = 900;
+            Height = 560;
+            mMapView = new MapView(mMap) { Dock = DockStyle.Fill, BackColor = System.Drawing.Color.White, BorderStyle = BorderStyle.FixedSingle };
+            Controls.Add(mMapView);
             Controls.Add(mLayers);
+            Controls.Add(mStatus);
             Controls.Add(mToolbar);
+            mMapView.MouseMove += (aSender, aE) => { var lPoint = mMapView.ToMapPoint(aE.X, aE.Y); mStatus.Text = string.Format("Map: {0:0}, {1:0}", lPoint.X, lPoint.Y); };
+            mMapView.MouseDown += (aSender, aE) => (CurrentTool as Tool)?.MouseDown(aE.X, aE.Y);
             foreach (var lLayer in mMap.Layers)
             {
                 mLayers.Nodes.Add(LayerNode(lLayer));
@@ -95,9 +104,19 @@ namespace ESRI.ArcGIS.StandIn
             foreach (var lItem in Find(lAddInEl, "Items").Elements())
             {
                 var lCommandEl = lCommands[(string)lItem.Attribute("refID")];
-                var lCommand = (Button)Activator.CreateInstance(lLibrary.GetType((string)lAddInEl.Attribute("namespace") + "." + (string)lCommandEl.Attribute("class"), true));
+                var lCommand = (IHostedCommand)Activator.CreateInstance(lLibrary.GetType((string)lAddInEl.Attribute("namespace") + "." + (string)lCommandEl.Attribute("class"), true));
                 var lButton = new ToolStripButton((string)lCommandEl.Attribute("caption")) { ToolTipText = (string)lCommandEl.Attribute("tip") };
-                lButton.Click += (aSender, aE) => lCommand.Click();
+                lButton.Click += (aSender, aE) =>
+                {
+                    if (lCommand is Button lCommandButton)
+                    {
+                        lCommandButton.Click();
+                    }
+                    else
+                    {
+                        CurrentTool = lCommand;
+                    }
+                };
                 mCommands.Add(lButton, lCommand);
                 mToolbar.Items.Add(lButton);
             }
@@ -111,6 +130,7 @@ namespace ESRI.ArcGIS.StandIn
             {
                 lPair.Value.Update();
                 lPair.Key.Enabled = lPair.Value.Enabled;
+                lPair.Key.Checked = lPair.Value == CurrentTool;
             }
         }
 
