@@ -210,9 +210,13 @@ namespace RestServer
             }
         }
 
-        JObject Login(bool aLogin, string aGroup, string aLogin2, string aPassword, bool aLogoutIfFound)
+        /// <summary>
+        /// Login (aCreateSession) or CheckLoginNH: checks the credentials, ends the user's open
+        /// session when asked, and reports it or opens a new one.
+        /// </summary>
+        JObject Login(bool aCreateSession, string aGroup, string aLogin, string aPassword, bool aLogoutIfFound)
         {
-            var lUser = mUsers.FirstOrDefault(aUser => aUser.Group == aGroup && aUser.Login == aLogin2);
+            var lUser = mUsers.FirstOrDefault(aUser => aUser.Group == aGroup && aUser.Login == aLogin);
             if (lUser == null || !(aPassword == lUser.Password || DecryptedPassword(lUser, aPassword) == lUser.Password))
             {
                 return Error("Invalid user group, login or password");
@@ -222,13 +226,13 @@ namespace RestServer
             {
                 lOpen.ForEach(aHandle => mSessions.Remove(aHandle));
             }
-            if (!aLogin)
+            if (!aCreateSession)
             {
                 return new JObject { { "Found", lOpen.Count > 0 } };
             }
             if (lOpen.Count > 0 && !aLogoutIfFound)
             {
-                return Error("User " + aGroup + "/" + aLogin2 + " is already logged in");
+                return Error("User " + aGroup + "/" + aLogin + " is already logged in");
             }
             string lHandle = Guid.NewGuid().ToString("N");
             mSessions[lHandle] = lUser;
