@@ -296,7 +296,7 @@ namespace VelvoMex
                 $"Handle={mHandle}&" +
                 $"{CmRestConstants.rpCategory}={aCategory}&" +
                 $"{CmRestConstants.rpName}={aName}&" +
-                $"{CmRestConstants.rpValue}={aValue}";
+                $"{CmRestConstants.rpValue}={Uri.EscapeDataString(aValue)}";
             return MakeGet(CmRestConstants.rfSetSettingString, lParams);
         }
 

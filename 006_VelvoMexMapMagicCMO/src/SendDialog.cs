@@ -1091,7 +1091,7 @@ namespace VelvoMex.MapMagicCMO
             WriteToUserSettings();
             // The password is wrapped with the current UTC time, encrypted with the user key, and
             // then percent-escaped so it survives in the query string.
-            var lPasswordJson = JObject.FromObject(new { Password = Settings.Password, Timestamp = DateTime.UtcNow });
+            var lPasswordJson = JObject.FromObject(new { Password = Settings.Password, ExpirationDate = DateTime.UtcNow });
             var lEncryptedPassword = VelvoMex.Encryption.PdCrypt.PdEncryptString(lPasswordJson.ToString(), Settings.UserEncryptionKey);
             var lAuth = Uri.EscapeDataString(lEncryptedPassword);
             mHandle = "";
