@@ -1,162 +1,418 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using ESRI.ArcGIS.ArcMapUI;
-using ESRI.ArcGIS.Carto;
-using ESRI.ArcGIS.Framework;
-using ESRI.ArcGIS.Geometry;
 using ESRI.ArcGIS.StandIn;
-using MapMagicForArcMap10REST;
 using MapMagicForArcMap10REST.Internal;
+using Microsoft.Win32;
+using VelvoMex;
+using VelvoMex.MapMagicCMO;
 using Xunit;
 
 namespace MapMagic.Tests
 {
     /// <summary>
-    /// The application object the add-in is initialized with, holding the map under test.
+    /// The ArcMap stand-in host on a UI thread of its own, showing the sample map with the add-in
+    /// loaded from its configuration. Message boxes are closed as they come up; their texts are
+    /// kept in Messages.
     /// </summary>
-    public class TestApplication : IApplication, IMxApplication
+    static class ArcMapHost
     {
-        public static readonly TestApplication Instance = new TestApplication();
-        public MapDocument Map = new MapDocument();
-        public object Document => Map;
-        public ICommand CurrentTool { get; set; }
-        public int hWnd => 0;
+        public static readonly HostForm Host;
+        public static readonly List<string> Messages = new List<string>();
+        static readonly SynchronizationContext mUi;
 
-        static TestApplication()
+        static ArcMapHost()
         {
-            new AddInStartupObject().Load(Instance);
+            var lReady = new ManualResetEvent(false);
+            HostForm lHost = null;
+            SynchronizationContext lUi = null;
+            // The thread uses locals only: the statics wait for this constructor to end.
+            var lThread = new Thread(() =>
+            {
+                lHost = new HostForm(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config.esriaddinx"), Path.Combine(RestServerFixture.Root, "stubs/ArcMap/sample-map.xml"));
+                lUi = new WindowsFormsSynchronizationContext();
+                SynchronizationContext.SetSynchronizationContext(lUi);
+                var lTimer = new System.Windows.Forms.Timer { Interval = 100 };
+                lTimer.Tick += (aSender, aE) => CloseMessageBoxes();
+                lHost.Load += (aSender, aE) =>
+                {
+                    lReady.Set();
+                    lTimer.Start();
+                };
+                Application.Run(lHost);
+            }) { IsBackground = true };
+            lThread.SetApartmentState(ApartmentState.STA);
+            lThread.Start();
+            lReady.WaitOne(TimeSpan.FromSeconds(30));
+            Host = lHost;
+            mUi = lUi;
+        }
+
+        static void CloseMessageBoxes()
+        {
+            foreach (var lForm in Application.OpenForms.Cast<Form>().Where(aForm => aForm.Visible).ToList())
+            {
+                // A MessageBox, or the exception box of the add-in (a plain form with its details).
+                string lText = lForm.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(lForm) as string;
+                if (lText == null && lForm.GetType() == typeof(Form))
+                {
+                    lText = string.Join(Environment.NewLine, lForm.Controls.OfType<TextBox>().Select(aBox => aBox.Text));
+                }
+                if (lText != null)
+                {
+                    lock (Messages)
+                    {
+                        Messages.Add(lForm.Text + ": " + lText);
+                    }
+                    lForm.Close();
+                }
+            }
+        }
+
+        public static T Get<T>(Func<T> aFunc)
+        {
+            T lResult = default(T);
+            Exception lError = null;
+            mUi.Send(aState =>
+            {
+                try
+                {
+                    lResult = aFunc();
+                }
+                catch (Exception lE)
+                {
+                    lError = lE;
+                }
+            }, null);
+            if (lError != null)
+            {
+                throw new InvalidOperationException("On the UI thread: " + lError.Message, lError);
+            }
+            return lResult;
+        }
+
+        public static void Run(Action aAction)
+        {
+            Get(() => { aAction(); return 0; });
+        }
+
+        public static void WaitFor(string aWhat, Func<bool> aDone)
+        {
+            var lWatch = Stopwatch.StartNew();
+            while (!Get(aDone))
+            {
+                if (lWatch.Elapsed > TimeSpan.FromSeconds(30))
+                {
+                    throw new TimeoutException("Waited for " + aWhat + "; messages: " + string.Join(" | ", Messages));
+                }
+                Thread.Sleep(50);
+            }
+        }
+
+        /// <summary>
+        /// Presses the toolbar button of a command (a tool's button makes it the current tool).
+        /// </summary>
+        public static void Press(string aCaption)
+        {
+            Run(() => Host.Controls.OfType<ToolStrip>().First().Items.Cast<ToolStripItem>().First(aItem => aItem.Text == aCaption).PerformClick());
+        }
+
+        public static MapView View => Get(() => Host.Controls.OfType<MapView>().First());
+
+        /// <summary>
+        /// The open form of the given type, or null.
+        /// </summary>
+        public static T Open<T>() where T : Form
+        {
+            return Get(() => Application.OpenForms.OfType<T>().FirstOrDefault(aForm => aForm.Visible));
         }
     }
 
+    [Collection("RestServer")]
     public class AddInTests
     {
+        readonly RestServerFixture mServer;
+
+        public AddInTests(RestServerFixture aServer)
+        {
+            mServer = aServer;
+        }
+
+        static T Field<T>(object aTarget, string aName)
+        {
+            for (var lType = aTarget.GetType(); lType != null; lType = lType.BaseType)
+            {
+                var lField = lType.GetField(aName, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+                if (lField != null)
+                {
+                    return (T)lField.GetValue(aTarget);
+                }
+            }
+            throw new MissingFieldException(aTarget.GetType().Name, aName);
+        }
+
+        static string Text(Control aForm, string aName)
+        {
+            return ArcMapHost.Get(() => Field<Control>(aForm, aName).Text);
+        }
+
         /// <summary>
-        /// Safety (group) holding Crashes (two of three selected), Nodes (second and third
-        /// selected) and a hidden layer with a selection; then a top-level Crashes layer.
+        /// A client of the demo user, logged in (ending the add-in's session), for setting up and
+        /// looking at the server's state.
         /// </summary>
-        static MapDocument SampleMap()
+        CmRestCmds DemoClient()
         {
-            var lGroup = new GroupLayer { Name = "Safety" };
-            lGroup.Layers.Add(Layer("Crashes", "CASE_ID,SEVERITY", true, "1001,PDO*", "1002,Injury", "1003,Fatal*"));
-            lGroup.Layers.Add(Layer("Nodes", "NODE_ID", true, "N100", "N101*", "N102*"));
-            lGroup.Layers.Add(Layer("Hidden", "CASE_ID", false, "0901*"));
-            var lMap = new MapDocument();
-            lMap.Layers.Add(lGroup);
-            lMap.Layers.Add(Layer("Crashes", "CASE_ID,X", true, "2001,1*"));
-            return lMap;
+            var lRest = new CmRestCmds(mServer.RestUrl, "DEMO", "demo", "demo-pass", "demo-key", "", new Version());
+            lRest.mHandle = lRest.Login("", true, true).mJson["Handle"].ToString();
+            return lRest;
         }
 
         /// <summary>
-        /// A feature layer; a feature whose values end in '*' is selected.
+        /// Login settings of the demo user saved as the Login Settings dialog saves them, and the
+        /// Map Magic settings "Default" on the server with the given ArcGIS elements.
         /// </summary>
-        static FeatureLayer Layer(string aName, string aFields, bool aVisible, params string[] aFeatures)
+        void SaveSettings(params XElement[] aArcGis)
         {
-            var lLayer = new FeatureLayer { Name = aName, Visible = aVisible, FieldNames = aFields.Split(',').ToList() };
-            lLayer.Features.AddRange(aFeatures.Select(aValues => new Feature { Layer = lLayer, Values = aValues.TrimEnd('*').Split(',').ToList(), Selected = aValues.EndsWith("*") }));
-            return lLayer;
-        }
-
-        static object CallPrivate(object aTarget, string aMethod, params object[] aArgs)
-        {
-            try
+            ArcMapHost.Run(() =>
             {
-                return aTarget.GetType().GetMethod(aMethod, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(aTarget, aArgs);
-            }
-            catch (TargetInvocationException lE)
+                var lSettings = new Settings { BaseUrl = mServer.BaseUrl, UserGroup = "DEMO", Login = "demo", SavePassword = true, CloseExisting = true, MapMagicSettingsPsrAttrName = "Default", MapMagicSettingsList = new List<string> { "Default" } };
+                Settings.Password = "demo-pass";
+                Settings.UserEncryptionKey = "demo-key";
+                lSettings.WriteToRegistry();
+            });
+            var lRest = DemoClient();
+            lRest.PsrAttrAdd("", "", "", "", "Default", "mapmagicsettings", "");
+            var lXml = new XElement("pdroot", new XElement("MapMagicSettings", new XElement("ArcGIS", aArcGis)));
+            Assert.Null(lRest.PsrAttrXmlModify("", "", "", "", "Default", "mapmagicsettings", lXml.ToString()).Result.mJson["Error"]);
+            lRest.Logout();
+        }
+
+        static XElement Layer(string aLayers, string aName, params string[] aFields)
+        {
+            return new XElement(aLayers, new XElement("Layer", new XElement("Name", aName), aFields.Select((aField, i) => new XElement(aFields[i].Split('=')[0], aFields[i].Split('=')[1]))));
+        }
+
+        /// <summary>
+        /// Waits until the Send dialog of the type has logged in and loaded (its buttons enabled).
+        /// </summary>
+        static T ReadySendDialog<T>() where T : SendDialog
+        {
+            ArcMapHost.WaitFor(typeof(T).Name, () => Application.OpenForms.OfType<T>().Any(aForm => aForm.Visible && Field<Button>(aForm, "btn_CreateReport").Enabled));
+            return ArcMapHost.Open<T>();
+        }
+
+        static void Close(Form aForm)
+        {
+            ArcMapHost.Run(() => aForm.Close());
+        }
+
+        [Fact]
+        public void LoginSettingsVerifyTheLoginAndSaveIt()
+        {
+            ArcMapHost.Run(() =>
             {
-                throw lE.InnerException;
-            }
-        }
+                Registry.CurrentUser.DeleteSubKeyTree(Settings.MapMagicCmoKeyName, false);
+                new Settings { BaseUrl = "http://127.0.0.1:1/hosted/cmo.dll/" }.WriteToRegistry();
+                Settings.Password = Settings.UserEncryptionKey = null;
+                // A closed dialog is made anew, with the saved settings.
+                ((Form)typeof(AddInStartupObject).Assembly.GetType("MapMagicForArcMap10REST.MmGlobal").GetField("mSettingsDialog").GetValue(null)).Dispose();
+            });
+            ArcMapHost.Press("Login Settings");
+            ArcMapHost.WaitFor("no user groups at a wrong URL", () => ArcMapHost.Messages.Any(aText => aText.Contains("Unable to retrieve user groups")));
+            var lDialog = ArcMapHost.Open<SettingsDialog>();
 
-        static List<string> Collect(object aCommand, string aLayerName, string aField)
-        {
-            TestApplication.Instance.Map = SampleMap();
-            var lResults = new List<string>();
-            foreach (var lLayer in TestApplication.Instance.Map.Layers)
+            ArcMapHost.Run(() =>
             {
-                CallPrivate(aCommand, "ProcessLayer", "", lLayer, aLayerName, aField, lResults);
+                Field<TextBox>(lDialog, "tb_BaseUrl").Text = mServer.BaseUrl;
+                typeof(SettingsDialog).GetMethod("tb_BaseUrl_Leave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(lDialog, new object[] { null, EventArgs.Empty });
+            });
+            var lGroups = Field<ComboBox>(lDialog, "cmb_UserGroup");
+            ArcMapHost.WaitFor("the user groups", () => lGroups.Items.Count > 0);
+            Assert.Equal(new[] { "DEMO", "CITY" }, ArcMapHost.Get(() => lGroups.Items.Cast<string>().ToArray()));
+            ArcMapHost.Run(() =>
+            {
+                lGroups.SelectedItem = "DEMO";
+                Field<TextBox>(lDialog, "tb_Login").Text = "demo";
+                Field<TextBox>(lDialog, "tb_Password").Text = "demo-pass";
+                Field<TextBox>(lDialog, "tb_UserKey").Text = Field<TextBox>(lDialog, "tb_UserKeyRepeat").Text = "demo-key";
+                Field<CheckBox>(lDialog, "cb_CloseExistingSession").Checked = true;
+                Field<CheckBox>(lDialog, "cb_SavePassword").Checked = true;
+                Field<Button>(lDialog, "btn_MmSettings").PerformClick();
+            });
+            var lMmSettings = Field<ComboBox>(lDialog, "cmb_MapMagicSettings");
+            ArcMapHost.WaitFor("the Map Magic settings names", () => lMmSettings.SelectedItem != null && Field<Button>(lDialog, "btn_Ok").Enabled);
+            Assert.Contains("Default", ArcMapHost.Get(() => lMmSettings.Items.Cast<string>().ToList()));
+            string lChosen = ArcMapHost.Get(() => lMmSettings.SelectedItem.ToString());
+
+            ArcMapHost.Run(() => Field<Button>(lDialog, "btn_Ok").PerformClick());
+            ArcMapHost.WaitFor("the dialog to close", () => lDialog.IsDisposed);
+            ArcMapHost.Run(() =>
+            {
+                Settings.Password = Settings.UserEncryptionKey = null;
+                var lSaved = new Settings();
+                Assert.Equal(new[] { mServer.BaseUrl, "DEMO", "demo", "demo-pass", "demo-key", lChosen },
+                    new[] { lSaved.BaseUrl, lSaved.UserGroup, lSaved.Login, Settings.Password, Settings.UserEncryptionKey, lSaved.MapMagicSettingsPsrAttrName });
+                Assert.True(lSaved.CloseExisting);
+            });
+        }
+
+        [Fact]
+        public void MapMagicSettingsListTheMapsLayersAndSaveTheChosenOnes()
+        {
+            SaveSettings();
+            ArcMapHost.Press("Map Magic Settings");
+            ArcMapHost.WaitFor("EditMmSettingsDialog", () => Application.OpenForms.OfType<EditMmSettingsDialog>().Any(aForm => aForm.Visible && Field<Button>(aForm, "btn_Ok").Enabled && Field<ComboBox>(aForm, "cmb_NodeStudyDef").Items.Count > 0));
+            var lDialog = ArcMapHost.Open<EditMmSettingsDialog>();
+            ArcMapHost.Run(() =>
+            {
+                var lCrashRows = Field<DataGridView>(lDialog, "dgv_CrashLayers").Rows.Cast<DataGridViewRow>().ToList();
+                Assert.Equal(new[] { "Safety/Crashes", "Safety/Nodes", "Safety/Old crashes", "Streets" }, lCrashRows.Select(aRow => aRow.Cells[1].Value));
+                Assert.Equal(new[] { "", "CASE_ID", "CRASH_DATE", "SEVERITY" }, ((DataGridViewComboBoxCell)lCrashRows[0].Cells[2]).Items.Cast<string>());
+                lCrashRows[0].Cells[0].Value = true;
+                var lStreets = Field<DataGridView>(lDialog, "dgv_CenterLayers").Rows[3];
+                lStreets.Cells[0].Value = true;
+                lStreets.Cells[3].Value = "NAME";
+                lStreets.Cells[4].Value = "POSTFIX";
+                Field<DataGridView>(lDialog, "dgv_NodeLayers").Rows[1].Cells[0].Value = true;
+                Field<ComboBox>(lDialog, "cmb_XyStudyDef").SelectedItem = "Map rectangle";
+                Assert.Equal("Case ids", Field<ComboBox>(lDialog, "cmb_CaseIdStudyDef").Text);
+                Field<Button>(lDialog, "btn_Ok").PerformClick();
+            });
+            ArcMapHost.WaitFor("the dialog to close", () => lDialog.IsDisposed);
+
+            var lRest = DemoClient();
+            var lArcGis = XDocument.Parse(lRest.LoadPsrAttrXml("Default", "mapmagicsettings").mJson["PSRattrXML"].ToString()).Descendants("ArcGIS").Single();
+            lRest.Logout();
+            Assert.Equal("<QueryLayers><Layer><Name>Safety/Crashes</Name><CaseIdField>CASE_ID</CaseIdField></Layer></QueryLayers>", lArcGis.Element("QueryLayers").ToString(SaveOptions.DisableFormatting));
+            Assert.Equal("<CenterlineLayers><Layer><Name>Streets</Name><StreetNameField>NAME</StreetNameField><PrefixNameField /><PostfixNameField>POSTFIX</PostfixNameField></Layer></CenterlineLayers>", lArcGis.Element("CenterlineLayers").ToString(SaveOptions.DisableFormatting));
+            Assert.Equal("<NodeLayers><Layer><Name>Safety/Nodes</Name><NodeIdField>NODE_ID</NodeIdField></Layer></NodeLayers>", lArcGis.Element("NodeLayers").ToString(SaveOptions.DisableFormatting));
+            Assert.Equal(new[] { "Case ids", "Map rectangle", "Intersection", "Node" }, lArcGis.Elements().Skip(3).Select(aEl => aEl.Value));
+        }
+
+        [Fact]
+        public async Task SendSelectionCreatesTheStudyWithTheSelectedCaseIdsThenItsPdfs()
+        {
+            SaveSettings(Layer("QueryLayers", "Safety/Crashes", "CaseIdField=CASE_ID"), Layer("QueryLayers", "Safety/Old crashes", "CaseIdField=CASE_ID"), new XElement("CaseIdStudyDefinition", "Case ids"));
+            string lStudy = "Selection " + Guid.NewGuid().ToString("N");
+            var lRest = DemoClient();
+            lRest.SetSettingString("MapMagic", "SelectedStudy", lStudy);
+            lRest.SetSettingString("MapMagic", "SelectedReports", "chart:Severity,crosstab:Time of day vs Day of week");
+            lRest.Logout();
+
+            ArcMapHost.Press("Send Selection");
+            var lDialog = ReadySendDialog<SendSelectionDialog>();
+            Assert.Equal("1001\r\n1002\r\n1004", Text(lDialog, "tb_CrashIds"));
+            ArcMapHost.Run(() => Field<Button>(lDialog, "btn_CreateReport").PerformClick());
+            Assert.Contains("Success: Created 2 report(s) in Crash Magic.", ArcMapHost.Messages);
+
+            lRest = DemoClient();
+            Assert.Equal(new[] { "CaseId", "1001", "1002", "1004" }, lRest.StudyExportData("MagicAuto", lStudy, "CaseId").mJson["QueryOutput"].ToString().Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
+            Assert.Null((await lRest.ReportPrintPdf("MagicAuto", lStudy, "Severity", "chart", "Default.chart")).mJson["Error"]);
+            Assert.NotNull((await lRest.ReportPrintPdf("MagicAuto", lStudy, "Other", "chart", "Default.chart")).mJson["Error"]);
+            lRest.Logout();
+
+            // The dialog's session was ended above: it logs in again for the PDFs.
+            ArcMapHost.Run(() => Field<Button>(lDialog, "btn_CreatePdf").PerformClick());
+            ArcMapHost.WaitFor("the PDF links", () => ArcMapHost.Open<DisplayPdfLinksDialog>() != null);
+            var lLinks = Field<Dictionary<string, string>>(ArcMapHost.Open<DisplayPdfLinksDialog>(), "mReportNameToPdfUrlDictionary");
+            Assert.Equal(new[] { "Severity (chart)", "Time of day vs Day of week (crosstab)" }, lLinks.Keys);
+            foreach (string lLink in lLinks.Values)
+            {
+                string lPdf = new WebClient().DownloadString(lLink);
+                Assert.StartsWith("%PDF", lPdf);
+                Assert.Contains("(3 crash record\\(s\\))", lPdf);
             }
-            return lResults;
+            Close(ArcMapHost.Open<DisplayPdfLinksDialog>());
+            Close(lDialog);
         }
 
         [Fact]
-        public void SettingsButtonGathersLayerPathsAndFieldsOnce()
+        public void SendNodeGivesTheDialogTheSelectedNode()
         {
-            TestApplication.Instance.Map = SampleMap();
-            var lNames = (Dictionary<string, List<string>>)CallPrivate(new MapMagicSettingsButton(), "GetLayerNames");
-            Assert.Equal(new[] { "Safety/Crashes", "Safety/Nodes", "Safety/Hidden", "Crashes" }, lNames.Keys);
-            Assert.Equal(new[] { "CASE_ID", "SEVERITY" }, lNames["Safety/Crashes"]);
-            Assert.Equal(new[] { "CASE_ID", "X" }, lNames["Crashes"]);
+            SaveSettings(Layer("NodeLayers", "Safety/Nodes", "NodeIdField=NODE_ID"), new XElement("NodeStudyDefinition", "Node"));
+            ArcMapHost.Press("Send Node");
+            var lDialog = ReadySendDialog<SendNodeDialog>();
+            Assert.Equal(new[] { "N101", "Node N101" }, new[] { Text(lDialog, "tb_NodeId"), Text(lDialog, "tb_DataName") });
+            Close(lDialog);
+        }
 
-            TestApplication.Instance.Map.Layers.Add(Layer("Crashes", "OTHER", true));
-            lNames = (Dictionary<string, List<string>>)CallPrivate(new MapMagicSettingsButton(), "GetLayerNames");
-            Assert.Equal(new[] { "CASE_ID", "X" }, lNames["Crashes"]);
+        static void Mouse(string aEvent, int aX, int aY)
+        {
+            typeof(Control).GetMethod("OnMouse" + aEvent, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ArcMapHost.View, new object[] { new MouseEventArgs(MouseButtons.Left, 1, aX, aY, 0) });
         }
 
         [Fact]
-        public void SendSelectionCollectsSelectedCaseIdsOfVisibleMatchingLayers()
+        public void SendRectangleGivesTheDialogTheDraggedRectangle()
         {
-            var lButton = new SendSelectionButton();
-            Assert.Equal(new[] { "1001", "1003" }, Collect(lButton, "SAFETY/crashes", "CASE_ID"));
-            Assert.Empty(Collect(lButton, "Safety/Hidden", "CASE_ID"));
-            Assert.Equal(new[] { "" }, Collect(lButton, "Crashes", ""));
-            var lError = Assert.Throws<Exception>(() => Collect(lButton, "Crashes", "CASEID"));
-            Assert.Equal("Send selections: Case Id Field not found", lError.InnerException.InnerException.Message);
+            SaveSettings(new XElement("XyRectStudyDefinition", "Map rectangle"));
+            ArcMapHost.Press("Send Rectangle");
+            ArcMapHost.Run(() =>
+            {
+                // The button is released while the tool tracks the rectangle.
+                ArcMapHost.View.BeginInvoke((Action)(() => Mouse("Up", 300, 200)));
+                Mouse("Down", 100, 50);
+            });
+            var lDialog = ReadySendDialog<SendRectDialog>();
+            var lFrom = ArcMapHost.Get(() => ArcMapHost.View.ToMapPoint(100, 50));
+            var lTo = ArcMapHost.Get(() => ArcMapHost.View.ToMapPoint(300, 200));
+            Assert.Equal(new[] { lFrom.X, lTo.Y, lTo.X, lFrom.Y }.Select(aValue => aValue.ToString()), new[] { "tb_Xmin", "tb_Ymin", "tb_Xmax", "tb_Ymax" }.Select(aBox => Text(lDialog, aBox)));
+            Close(lDialog);
         }
 
         [Fact]
-        public void SendNodeTakesTheFirstSelectedNodeOnly()
+        public void SendStreetsGivesTheDialogTheStreetsOfTheClickedIntersection()
         {
-            var lButton = new SendNodeButton();
-            Assert.Equal(new[] { "N101" }, Collect(lButton, "Safety/Nodes", "NODE_ID"));
-            var lError = Assert.Throws<Exception>(() => Collect(lButton, "Safety/Nodes", "NODE"));
-            Assert.Equal("Send Node: Node Id Field not found", lError.InnerException.InnerException.Message);
-        }
+            SaveSettings(Layer("CenterlineLayers", "Streets", "StreetNameField=NAME", "PrefixNameField=PREFIX", "PostfixNameField=POSTFIX"), new XElement("IntersectionStudyDefinition", "Intersection"));
+            ArcMapHost.Press("Send Streets");
+            var lSize = ArcMapHost.Get(() => ArcMapHost.View.ClientSize);
+            // MAIN ST & 1ST AVE at 3141200, 1696100 on the sample map (extent 3140000 1695000 3147000 1700000).
+            ArcMapHost.Run(() => Mouse("Down", lSize.Width * 1200 / 7000, lSize.Height * 3900 / 5000));
+            var lDialog = ReadySendDialog<SendStreetsDialog>();
+            Assert.Equal(new[] { "MAIN ST", "1ST AVE", "MAIN ST & 1ST AVE" }, new[] { "tb_Street", "tb_Cross", "tb_DataName" }.Select(aBox => Text(lDialog, aBox)));
 
-        static EnvelopeClass Envelope(double aXMin, double aYMin, double aXMax, double aYMax)
-        {
-            var lEnvelope = new EnvelopeClass { SpatialReference = new SpatialReference { FactoryCode = 2232 } };
-            lEnvelope.PutCoords(aXMin, aYMin, aXMax, aYMax);
-            return lEnvelope;
-        }
-
-        [Fact]
-        public void SendStreetsFindsTheStreetsNearThePointAndPairsThem()
-        {
-            var lStreets = Layer("Streets", "PREFIX,NAME,POSTFIX", true, ",MAIN,ST", "W,OAK,ST", ",1ST,AVE");
-            lStreets.Features[0].Shape = new List<double[]> { new[] { 0.0, 100 }, new[] { 1000.0, 100 } };
-            lStreets.Features[1].Shape = new List<double[]> { new[] { 0.0, 500 }, new[] { 1000.0, 500 } };
-            lStreets.Features[2].Shape = new List<double[]> { new[] { 200.0, 0 }, new[] { 200.0, 1000 } };
-            var lTool = new SendStreetsTool();
-            var lNames = new List<string>();
-            CallPrivate(lTool, "ProcessLayer", "", lStreets, "streets", new[] { "PREFIX", "NAME", "POSTFIX" }, Envelope(195, 95, 205, 105), lNames);
-            Assert.Equal(new[] { "MAIN ST", "1ST AVE" }, lNames);
-            CallPrivate(lTool, "ProcessLayer", "", lStreets, "Streets", new[] { "", "NAME", "" }, Envelope(190, 490, 210, 510), lNames);
-            Assert.Equal(new[] { "MAIN ST", "1ST AVE", "OAK", "1ST" }, lNames);
-
-            var lPairs = (List<List<string>>)CallPrivate(lTool, "GetIntersections", new List<string> { "A", "B", "C" });
-            Assert.Equal(new[] { "A & B", "A & C", "B & C" }, lPairs.Select(aPair => aPair[0] + " & " + aPair[1]));
-            Assert.Empty((List<List<string>>)CallPrivate(lTool, "GetIntersections", new List<string> { "A" }));
-            var lError = Assert.Throws<Exception>(() => CallPrivate(lTool, "ProcessLayer", "", lStreets, "Streets", new[] { "STREET" }, Envelope(0, 0, 1000, 1000), lNames));
-            Assert.Equal("Send Streets: Street Name Field not found", lError.Message);
+            // Closing saves the study name with the user's settings on the server.
+            Close(lDialog);
+            var lRest = DemoClient();
+            Assert.Equal("MAIN ST & 1ST AVE", lRest.GetSettingString("MapMagic", "SelectedStudy").mJson["Value"].ToString());
+            lRest.Logout();
         }
 
         [Fact]
-        public void SendRectangleHandsTheDialogTheProjectedRectangle()
+        public void CommandsReportWhatTheyCannotFindOnTheMap()
         {
-            var lDialog = typeof(SendRectTool).Assembly.GetType("MapMagicForArcMap10REST.MmGlobal").GetField("mSendRectDialog").GetValue(null);
-            Func<string, string> Box = aName => ((TextBox)lDialog.GetType().GetField(aName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(lDialog)).Text;
-            CallPrivate(new SendRectTool(), "SetRectangle", Envelope(3141000, 1696000, 3142500, 1695500), "2232");
-            Assert.Equal(new[] { "3141000", "1695500", "3142500", "1696000" }, new[] { Box("tb_Xmin"), Box("tb_Ymin"), Box("tb_Xmax"), Box("tb_Ymax") });
-            Assert.Throws<NotSupportedException>(() => CallPrivate(new SendRectTool(), "SetRectangle", Envelope(0, 0, 1, 1), "4326"));
+            SaveSettings(Layer("QueryLayers", "Safety/Crashes", "CaseIdField=CASEID"), new XElement("CaseIdStudyDefinition", "Case ids"));
+            lock (ArcMapHost.Messages)
+            {
+                ArcMapHost.Messages.Clear();
+            }
+            ArcMapHost.Press("Send Selection");
+            ArcMapHost.WaitFor("the exception box", () => ArcMapHost.Messages.Count > 0);
+            Assert.EndsWith("Send selections: Case Id Field not found", ArcMapHost.Messages[0]);
+            Assert.StartsWith("Map Magic Exception: Process layer(s) failed", ArcMapHost.Messages[0]);
+
+            ArcMapHost.Press("Send Node");
+            ArcMapHost.WaitFor("the node warning", () => ArcMapHost.Messages.Count > 1);
+            Assert.StartsWith("Unable to Determine Node: ", ArcMapHost.Messages[1]);
+
+            ArcMapHost.Press("Send Streets");
+            ArcMapHost.Run(() => Mouse("Down", 5, 5));
+            ArcMapHost.WaitFor("the intersection warning", () => ArcMapHost.Messages.Count > 2);
+            Assert.StartsWith("Unable to Determine Intersection: ", ArcMapHost.Messages[2]);
         }
 
         [Fact]
         public void StartupObjectKeepsOneHostManagerAndFindsHooksByType()
         {
+            var lHost = ArcMapHost.Host;
             var lGetHook = typeof(AddInStartupObject).GetMethod("GetHook", BindingFlags.Static | BindingFlags.NonPublic);
             var lManager = AddInStartupObject.GetThis();
             var lOther = new AddInStartupObject();
@@ -164,11 +420,11 @@ namespace MapMagic.Tests
             Assert.False(lOther.Load("second hook"));
             Assert.Same(lManager, AddInStartupObject.GetThis());
             Assert.Equal("second hook", lGetHook.MakeGenericMethod(typeof(string)).Invoke(null, null));
-            Assert.Same(TestApplication.Instance, lGetHook.MakeGenericMethod(typeof(IMxApplication)).Invoke(null, null));
+            Assert.Same(lHost, lGetHook.MakeGenericMethod(typeof(IMxApplication)).Invoke(null, null));
 
             lManager.Unload();
             Assert.Null(lGetHook.MakeGenericMethod(typeof(IMxApplication)).Invoke(null, null));
-            Assert.True(lManager.Load(TestApplication.Instance));
+            Assert.True(lManager.Load(lHost));
             Assert.Null(lGetHook.MakeGenericMethod(typeof(string)).Invoke(null, null));
         }
     }

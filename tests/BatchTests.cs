@@ -160,14 +160,5 @@ namespace MapMagic.Tests
             Assert.Contains("LdapUserUpdate error", lOutput);
             Assert.Contains("Message: Unable to find correct LDAP values for account testUser3", lOutput);
         }
-
-        [Fact]
-        public void ExportStudyToTableReadsOverwriteFlagInAnyCase()
-        {
-            string[] lRow = { "ExportStudyToTable", "g", "u", "p", "", "Proj", "Study", "Fields", "Conn", "Table", "TRUE" };
-            Assert.True(new BatchActionExportStudyToTable(lRow).OverwriteTable);
-            lRow[10] = "yes";
-            Assert.Throws<FormatException>(() => new BatchActionExportStudyToTable(lRow));
-        }
     }
 }

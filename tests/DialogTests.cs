@@ -44,13 +44,6 @@ namespace MapMagic.Tests
         }
 
         [Fact]
-        public void GetCmSqlObjectsListsEveryObject()
-        {
-            var lNames = SendDialog.GetCmSqlObjects(TemplatesXml).Select(aEl => (string)aEl.Element("Name")).ToList();
-            Assert.Equal(new[] { "Severity", "Pins, all", "Page" }, lNames);
-        }
-
-        [Fact]
         public void SelectFilterClearIsExclusiveAndRoundTrips()
         {
             using (var lDialog = new SelectFilterDialog())

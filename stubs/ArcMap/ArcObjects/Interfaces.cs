@@ -70,7 +70,6 @@ namespace ESRI.ArcGIS.Carto
 
     public interface IMap
     {
-        ISpatialReference SpatialReference { get; }
         int LayerCount { get; }
         ILayerList Layer { get; }
         ILayer get_Layer(int aIndex);
@@ -185,12 +184,7 @@ namespace ESRI.ArcGIS.Geometry
         int FactoryCode { get; }
     }
 
-    public interface ISpatialReferenceFactory
-    {
-        ISpatialReference CreateProjectedCoordinateSystem(int aCode);
-    }
-
-    public class SpatialReferenceEnvironmentClass : ISpatialReferenceFactory
+    public class SpatialReferenceEnvironmentClass
     {
         public ISpatialReference CreateProjectedCoordinateSystem(int aCode)
         {
@@ -206,7 +200,6 @@ namespace ESRI.ArcGIS.Geometry
     public interface IGeometry
     {
         IEnvelope Envelope { get; }
-        ISpatialReference SpatialReference { get; set; }
         void Project(ISpatialReference aSpatialReference);
     }
 
@@ -274,16 +267,11 @@ namespace ESRI.ArcGIS.Display
     {
     }
 
-    public interface IRubberBand
-    {
-        IGeometry TrackNew(IScreenDisplay aDisplay, ISymbol aSymbol);
-    }
-
     /// <summary>
     /// Tracks the rectangle the user drags on the map view from the mouse-down point to where the
     /// button is released.
     /// </summary>
-    public class RubberEnvelopeClass : IRubberBand
+    public class RubberEnvelopeClass
     {
         public IGeometry TrackNew(IScreenDisplay aDisplay, ISymbol aSymbol)
         {
