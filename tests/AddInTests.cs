@@ -28,19 +28,36 @@ namespace MapMagic.Tests
     {
         public static readonly HostForm Host;
         public static readonly List<string> Messages = new List<string>();
-        static readonly SynchronizationContext mUi;
+
+        /// <summary>
+        /// Runs the add-in's continuations on the host's thread. (Mono's
+        /// WindowsFormsSynchronizationContext marshals through one control per process, made on
+        /// whichever thread comes first.)
+        /// </summary>
+        class HostContext : SynchronizationContext
+        {
+            readonly Control mHost;
+
+            public HostContext(Control aHost)
+            {
+                mHost = aHost;
+            }
+
+            public override void Post(SendOrPostCallback aCallback, object aState) => mHost.BeginInvoke(aCallback, aState);
+            public override void Send(SendOrPostCallback aCallback, object aState) => mHost.Invoke(aCallback, aState);
+            public override SynchronizationContext CreateCopy() => this;
+        }
 
         static ArcMapHost()
         {
             var lReady = new ManualResetEvent(false);
             HostForm lHost = null;
-            SynchronizationContext lUi = null;
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             // The thread uses locals only: the statics wait for this constructor to end.
             var lThread = new Thread(() =>
             {
                 lHost = new HostForm(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config.esriaddinx"), Path.Combine(RestServerFixture.Root, "stubs/ArcMap/sample-map.xml"));
-                lUi = new WindowsFormsSynchronizationContext();
-                SynchronizationContext.SetSynchronizationContext(lUi);
+                SynchronizationContext.SetSynchronizationContext(new HostContext(lHost));
                 var lTimer = new System.Windows.Forms.Timer { Interval = 100 };
                 lTimer.Tick += (aSender, aE) => CloseMessageBoxes();
                 lHost.Load += (aSender, aE) =>
@@ -54,7 +71,6 @@ namespace MapMagic.Tests
             lThread.Start();
             lReady.WaitOne(TimeSpan.FromSeconds(30));
             Host = lHost;
-            mUi = lUi;
         }
 
         static void CloseMessageBoxes()
@@ -82,7 +98,7 @@ namespace MapMagic.Tests
         {
             T lResult = default(T);
             Exception lError = null;
-            mUi.Send(aState =>
+            Host.Invoke((Action)(() =>
             {
                 try
                 {
@@ -92,7 +108,7 @@ namespace MapMagic.Tests
                 {
                     lError = lE;
                 }
-            }, null);
+            }));
             if (lError != null)
             {
                 throw new InvalidOperationException("On the UI thread: " + lError.Message, lError);
@@ -112,7 +128,7 @@ namespace MapMagic.Tests
             {
                 if (lWatch.Elapsed > TimeSpan.FromSeconds(30))
                 {
-                    throw new TimeoutException("Waited for " + aWhat + "; messages: " + string.Join(" | ", Messages));
+                    throw new TimeoutException("Waited for " + aWhat + "; messages: " + string.Join(" | ", Messages) + "; open: " + Get(() => string.Join(" | ", Application.OpenForms.Cast<Form>().Select(aForm => aForm.GetType().Name + " " + aForm.Text))));
                 }
                 Thread.Sleep(50);
             }
