@@ -13,7 +13,6 @@ using ESRI.ArcGIS.ArcMapUI;
 using ESRI.ArcGIS.StandIn;
 using MapMagicForArcMap10REST.Internal;
 using Microsoft.Win32;
-using VelvoMex;
 using VelvoMex.MapMagicCMO;
 using Xunit;
 
@@ -167,7 +166,7 @@ namespace MapMagic.Tests
         {
             for (var lType = aTarget.GetType(); lType != null; lType = lType.BaseType)
             {
-                var lField = lType.GetField(aName, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
+                var lField = lType.GetField(aName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
                 if (lField != null)
                 {
                     return (T)lField.GetValue(aTarget);
@@ -179,17 +178,6 @@ namespace MapMagic.Tests
         static string Text(Control aForm, string aName)
         {
             return ArcMapHost.Get(() => Field<Control>(aForm, aName).Text);
-        }
-
-        /// <summary>
-        /// A client of the demo user, logged in (ending the add-in's session), for setting up and
-        /// looking at the server's state.
-        /// </summary>
-        CmRestCmds DemoClient()
-        {
-            var lRest = new CmRestCmds(mServer.RestUrl, "DEMO", "demo", "demo-pass", "demo-key", "", new Version());
-            lRest.mHandle = lRest.Login("", true, true).mJson["Handle"].ToString();
-            return lRest;
         }
 
         /// <summary>
@@ -205,7 +193,7 @@ namespace MapMagic.Tests
                 Settings.UserEncryptionKey = "demo-key";
                 lSettings.WriteToRegistry();
             });
-            var lRest = DemoClient();
+            var lRest = mServer.DemoClient();
             lRest.PsrAttrAdd("", "", "", "", "Default", "mapmagicsettings", "");
             var lXml = new XElement("pdroot", new XElement("MapMagicSettings", new XElement("ArcGIS", aArcGis)));
             Assert.Null(lRest.PsrAttrXmlModify("", "", "", "", "Default", "mapmagicsettings", lXml.ToString()).Result.mJson["Error"]);
@@ -214,7 +202,7 @@ namespace MapMagic.Tests
 
         static XElement Layer(string aLayers, string aName, params string[] aFields)
         {
-            return new XElement(aLayers, new XElement("Layer", new XElement("Name", aName), aFields.Select((aField, i) => new XElement(aFields[i].Split('=')[0], aFields[i].Split('=')[1]))));
+            return new XElement(aLayers, new XElement("Layer", new XElement("Name", aName), aFields.Select(aField => aField.Split('=')).Select(aPair => new XElement(aPair[0], aPair[1]))));
         }
 
         /// <summary>
@@ -305,7 +293,7 @@ namespace MapMagic.Tests
             });
             ArcMapHost.WaitFor("the dialog to close", () => lDialog.IsDisposed);
 
-            var lRest = DemoClient();
+            var lRest = mServer.DemoClient();
             var lArcGis = XDocument.Parse(lRest.LoadPsrAttrXml("Default", "mapmagicsettings").mJson["PSRattrXML"].ToString()).Descendants("ArcGIS").Single();
             lRest.Logout();
             Assert.Equal("<QueryLayers><Layer><Name>Safety/Crashes</Name><CaseIdField>CASE_ID</CaseIdField></Layer></QueryLayers>", lArcGis.Element("QueryLayers").ToString(SaveOptions.DisableFormatting));
@@ -319,7 +307,7 @@ namespace MapMagic.Tests
         {
             SaveSettings(Layer("QueryLayers", "Safety/Crashes", "CaseIdField=CASE_ID"), Layer("QueryLayers", "Safety/Old crashes", "CaseIdField=CASE_ID"), new XElement("CaseIdStudyDefinition", "Case ids"));
             string lStudy = "Selection " + Guid.NewGuid().ToString("N");
-            var lRest = DemoClient();
+            var lRest = mServer.DemoClient();
             lRest.SetSettingString("MapMagic", "SelectedStudy", lStudy);
             lRest.SetSettingString("MapMagic", "SelectedReports", "chart:Severity,crosstab:Time of day vs Day of week");
             lRest.Logout();
@@ -330,7 +318,7 @@ namespace MapMagic.Tests
             ArcMapHost.Run(() => Field<Button>(lDialog, "btn_CreateReport").PerformClick());
             Assert.Contains("Success: Created 2 report(s) in Crash Magic.", ArcMapHost.Messages);
 
-            lRest = DemoClient();
+            lRest = mServer.DemoClient();
             Assert.Equal(new[] { "CaseId", "1001", "1002", "1004" }, lRest.StudyExportData("MagicAuto", lStudy, "CaseId").mJson["QueryOutput"].ToString().Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
             Assert.Null((await lRest.ReportPrintPdf("MagicAuto", lStudy, "Severity", "chart", "Default.chart")).mJson["Error"]);
             Assert.NotNull((await lRest.ReportPrintPdf("MagicAuto", lStudy, "Other", "chart", "Default.chart")).mJson["Error"]);
@@ -397,7 +385,7 @@ namespace MapMagic.Tests
 
             // Closing saves the study name with the user's settings on the server.
             Close(lDialog);
-            var lRest = DemoClient();
+            var lRest = mServer.DemoClient();
             Assert.Equal("MAIN ST & 1ST AVE", lRest.GetSettingString("MapMagic", "SelectedStudy").mJson["Value"].ToString());
             lRest.Logout();
         }

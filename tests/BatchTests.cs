@@ -3,7 +3,6 @@ using System.IO;
 using System.Xml.Linq;
 using System.Linq;
 using cmRestBatch;
-using VelvoMex;
 using Xunit;
 
 namespace MapMagic.Tests
@@ -44,16 +43,6 @@ namespace MapMagic.Tests
             {
                 Console.SetOut(lOld);
             }
-        }
-
-        /// <summary>
-        /// A client of the demo user, logged in, for looking at the server's state.
-        /// </summary>
-        CmRestCmds DemoClient()
-        {
-            var lRest = new CmRestCmds(mServer.RestUrl, "DEMO", "demo", "demo-pass", "demo-key", "", new Version());
-            lRest.mHandle = lRest.Login().mJson["Handle"].ToString();
-            return lRest;
         }
 
         [Fact]
@@ -99,7 +88,7 @@ namespace MapMagic.Tests
             Assert.Contains("1004,Fatal", lRows);
             Assert.DoesNotContain(lRows, aRow => aRow.StartsWith("1005,"));
 
-            var lRest = DemoClient();
+            var lRest = mServer.DemoClient();
             try
             {
                 var lProps = XDocument.Parse(lRest.StudyGet("Main", "Downtown").mJson["Properties"].ToString()).Descendants("Property").ToDictionary(aEl => (string)aEl.Element("Name"), aEl => (string)aEl.Element("Value"));
@@ -136,7 +125,7 @@ namespace MapMagic.Tests
             var (lCode, lOutput) = RunBatch("xmltodbimport,DEMO,batch,batch-pass,,crashes-2025.xml", "xmltodbimport,DEMO,batch,batch-pass,,none.xml");
             Assert.Equal(0, lCode);
             Assert.Contains("Import file not found: none.xml", lOutput);
-            var lRest = DemoClient();
+            var lRest = mServer.DemoClient();
             try
             {
                 string lStudy = lRest.StudyAdd("Main", "Imported", "generalstudy", "", "Case ids", "", "", false).mJson["Study"].ToString();

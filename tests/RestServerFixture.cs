@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using VelvoMex;
 using Xunit;
 
 namespace MapMagic.Tests
@@ -44,6 +45,17 @@ namespace MapMagic.Tests
                 }
             }
             throw new InvalidOperationException("REST server stand-in did not start");
+        }
+
+        /// <summary>
+        /// A client of the demo user, logged in (ending any other session of the user), for setting
+        /// up and looking at the server's state.
+        /// </summary>
+        public CmRestCmds DemoClient()
+        {
+            var lRest = new CmRestCmds(RestUrl, "DEMO", "demo", "demo-pass", "demo-key", "", new Version());
+            lRest.mHandle = lRest.Login("", true, true).mJson["Handle"].ToString();
+            return lRest;
         }
 
         public void Dispose()
