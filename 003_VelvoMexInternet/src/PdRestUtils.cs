@@ -55,10 +55,11 @@ namespace VelvoMex.Internet
 				// Open a connection
 				using (var webResponse = (HttpWebResponse)((HttpWebRequest)WebRequest.Create(aUrl)).GetResponse())
 				{
-					// Read it into a Bitmap object and return it
-					var image = Image.FromStream(webResponse.GetResponseStream());
-					// The response is disposed when the using block ends, so the image is read
-					// here, before the stream closes.
+					// Read it into a Bitmap object and return it. The image keeps its source stream
+					// for its whole lifetime, so it reads a copy that outlives the response.
+					var imageStream = new MemoryStream();
+					webResponse.GetResponseStream().CopyTo(imageStream);
+					var image = Image.FromStream(imageStream);
 					return new PdImageResult {mImage = image, mResultStatus = Status.Success};
 				}
 
@@ -239,11 +240,10 @@ namespace VelvoMex.Internet
 		/// <returns>PdJsonResult</returns>
 		public PdJsonResult PostServerJson(string aServerUri, Dictionary<string, string> aPostData)
 		{
-			// add formatting instructions to post data
-			aPostData.Add("f", "json");
+			// add formatting instructions to a copy of the post data, so the caller's dictionary
+			// is left as it was and a format key already present is replaced
+			aPostData = new Dictionary<string, string>(aPostData) { ["f"] = "json" };
 
-			// This mutates the caller's dictionary, and Add throws ArgumentException if "f" is
-			// already present, for example on a second call with the same dictionary.
 			return ServerJson(aServerUri, aPostData);
 		}
 
@@ -258,11 +258,10 @@ namespace VelvoMex.Internet
 		/// <returns>PdJsonResult</returns>
 		public PdJsonResult PostServerJson(string aServerUri, Dictionary<string, string> aPostData, string aFormatKey, string aFormatValue)
 		{
-			// add formatting instructions to post data
-			aPostData.Add(aFormatKey, aFormatValue);
+			// add formatting instructions to a copy of the post data, so the caller's dictionary
+			// is left as it was and a format key already present is replaced
+			aPostData = new Dictionary<string, string>(aPostData) { [aFormatKey] = aFormatValue };
 
-			// Add throws if the key is already present, and the caller's dictionary keeps the
-			// added entry.
 			return ServerJson(aServerUri, aPostData);
 		}
 
