@@ -104,6 +104,23 @@ namespace MapMagic.Tests
         }
 
         [Fact]
+        public void StudyAddAndUpdateSendFiltersWithReservedCharactersWhole()
+        {
+            var lRest = mServer.DemoClient();
+            try
+            {
+                string lStudy = lRest.StudyAdd("Main", "Filtered", "generalstudy", "", "Case ids", "Wet & icy", "", false).mJson["Study"].ToString();
+                Assert.Equal("Wet & icy", lRest.StudyGet("Main", lStudy).mJson["Filter"].ToString());
+                Assert.Null(lRest.StudyUpdate("Main", lStudy, "", "", "Night & wet", "").mJson["Error"]);
+                Assert.Equal("Night & wet", lRest.StudyGet("Main", lStudy).mJson["Filter"].ToString());
+            }
+            finally
+            {
+                lRest.Logout();
+            }
+        }
+
+        [Fact]
         public void ExportStudyToTableHonoursTheOverwriteFlag()
         {
             string lTable = Path.Combine(mServer.OutDir, "connections", "Reporting", "T1.csv");

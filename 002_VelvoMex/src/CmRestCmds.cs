@@ -90,7 +90,7 @@ namespace VelvoMex
 
         public PdJsonResult ImportXmlToDb(string aXmlToDb)
         {
-            string lParams = $"Handle={mHandle}&UserGroup={mGroup}&UserLogin={mLogin}&XMLtoDB={aXmlToDb}";
+            string lParams = $"Handle={mHandle}&UserGroup={mGroup}&UserLogin={mLogin}&XMLtoDB={Uri.EscapeDataString(aXmlToDb)}";
             return MakeGet(CmRestConstants.rfImportXMLtoDB, lParams);
         }
 
@@ -157,8 +157,8 @@ namespace VelvoMex
             string lPasswordToken = aEscapePassword ? Uri.EscapeDataString(mPassword) : mPassword;
             string lLogoutIfFoundToken = aLogoutIfFound ? $"{CmRestConstants.rpLogoutIfFound}=true&" : "";
 
-            string lParams = $"{CmRestConstants.rpUserGroup}={mGroup}&" +
-                             $"{CmRestConstants.rpUserLogin}={mLogin}&" +
+            string lParams = $"{CmRestConstants.rpUserGroup}={Uri.EscapeDataString(mGroup ?? "")}&" +
+                             $"{CmRestConstants.rpUserLogin}={Uri.EscapeDataString(mLogin ?? "")}&" +
                              $"{CmRestConstants.rpUserPassword}={lPasswordToken}&" +
                              $"{lMasterLoginToken}" +
                              $"{lLogoutIfFoundToken}" +
@@ -175,8 +175,8 @@ namespace VelvoMex
             string lPasswordToken = aEscapePassword ? Uri.EscapeDataString(mPassword) : mPassword;
             var lLogoutIfFoundToken = aLogoutIfFound ? $"{CmRestConstants.rpLogoutIfFound}=true&" : "";
 
-            string lParams = $"{CmRestConstants.rpUserGroup}={mGroup}&" +
-                             $"{CmRestConstants.rpUserLogin}={mLogin}&" +
+            string lParams = $"{CmRestConstants.rpUserGroup}={Uri.EscapeDataString(mGroup ?? "")}&" +
+                             $"{CmRestConstants.rpUserLogin}={Uri.EscapeDataString(mLogin ?? "")}&" +
                              $"{CmRestConstants.rpUserPassword}={lPasswordToken}&" +
                              $"{lMasterLoginToken}" +
                              $"{lLogoutIfFoundToken}" +
@@ -248,7 +248,7 @@ namespace VelvoMex
                              $"{CmRestConstants.rpUserLogin}={mLogin}&" +
                              $"{CmRestConstants.rpQuery}={aQueryName}&" +
                              $"{CmRestConstants.rpFieldList}={aFieldList}";
-            if (!String.IsNullOrEmpty(aFilter)) lParams += $"&{CmRestConstants.rpFilter}={aFilter}";
+            if (!String.IsNullOrEmpty(aFilter)) lParams += $"&{CmRestConstants.rpFilter}={Uri.EscapeDataString(aFilter)}";
             if (!String.IsNullOrEmpty(aUniqueParameters)) lParams += $"&{CmRestConstants.rpUniqueParameters}={aUniqueParameters}";
             if (aTopN != 0) lParams += $"&{CmRestConstants.rpTopN}={aTopN}";
 
@@ -308,10 +308,10 @@ namespace VelvoMex
                              $"{CmRestConstants.rpProject}={aProject}&" +
                              $"{CmRestConstants.rpStudy}={Uri.EscapeDataString(aStudy)}&" +
                              $"{CmRestConstants.rpStudyType}={aObjType}&" +
-                             $"{CmRestConstants.rpStudyDef}={aStudyDef}&" +
+                             $"{CmRestConstants.rpStudyDef}={Uri.EscapeDataString(aStudyDef ?? "")}&" +
                              $"{CmRestConstants.rpUseExisting}={aUseExisting}";
             if (!String.IsNullOrEmpty(aPropertiesXml)) lParams = lParams + $"&{CmRestConstants.rpProperties}={Uri.EscapeDataString(aPropertiesXml)}";
-            if (!String.IsNullOrEmpty(aFilter)) lParams = lParams + $"&{CmRestConstants.rpFilter}={aFilter}";
+            if (!String.IsNullOrEmpty(aFilter)) lParams = lParams + $"&{CmRestConstants.rpFilter}={Uri.EscapeDataString(aFilter)}";
             if (!String.IsNullOrEmpty(aCategories)) lParams = lParams + $"&{CmRestConstants.rpCategories}={aCategories}";
             return MakeGet(CmRestConstants.rfStudyAdd, lParams);
         }
@@ -360,8 +360,8 @@ namespace VelvoMex
                              $"{CmRestConstants.rpProject}={aProject}&" +
                              $"{CmRestConstants.rpStudy}={Uri.EscapeDataString(aStudy)}";
             if (!String.IsNullOrEmpty(aPropertiesXml)) lParams = lParams + $"&{CmRestConstants.rpProperties}={Uri.EscapeDataString(aPropertiesXml)}";
-            if (!String.IsNullOrEmpty(aStudyDef)) lParams = lParams + $"&{CmRestConstants.rpStudyDef}={aStudyDef}";
-            if (!String.IsNullOrEmpty(aFilter)) lParams = lParams + $"&{CmRestConstants.rpFilter}={aFilter}";
+            if (!String.IsNullOrEmpty(aStudyDef)) lParams = lParams + $"&{CmRestConstants.rpStudyDef}={Uri.EscapeDataString(aStudyDef)}";
+            if (!String.IsNullOrEmpty(aFilter)) lParams = lParams + $"&{CmRestConstants.rpFilter}={Uri.EscapeDataString(aFilter)}";
             if (!String.IsNullOrEmpty(aCategories)) lParams = lParams + $"&{CmRestConstants.rpCategories}={aCategories}";
             return MakeGet(CmRestConstants.rfStudyUpdate, lParams);
         }
@@ -386,7 +386,7 @@ namespace VelvoMex
             }
             catch (Exception lE)
             {
-                Exception lException = lE;
+                lPdJsonResult = new PdJsonResult(PdResult.Status.Error, PdResult.JsonError(lE));
             }
             return lPdJsonResult;
         }
@@ -400,7 +400,7 @@ namespace VelvoMex
             }
             catch (Exception lE)
             {
-                Exception lException = lE;
+                lPdJsonResult = new PdJsonResult(PdResult.Status.Error, PdResult.JsonError(lE));
             }
             return lPdJsonResult;
         }
