@@ -104,6 +104,21 @@ namespace MapMagic.Tests
         }
 
         [Fact]
+        public void ExportStudyLogsAFailedUpdateOrExportAndWritesNoFile()
+        {
+            string lFile = Path.Combine(mDir, "failed.csv");
+            var (lCode, lOutput) = RunBatch(
+                "exportstudy,DEMO,demo,demo-pass,demo-key,Main,Nowhere,-1000,-1,CaseId," + lFile,
+                "exportstudy,DEMO,demo,demo-pass,demo-key,Main,Downtown,-1000,-1,CaseNo," + lFile);
+            Assert.Equal(0, lCode);
+            Assert.Contains("StudyUpdate error", lOutput);
+            Assert.Contains("Study not found: Main/Nowhere", lOutput);
+            Assert.Contains("StudyExportData error", lOutput);
+            Assert.Contains("Unknown field in field list: CaseNo", lOutput);
+            Assert.False(File.Exists(lFile));
+        }
+
+        [Fact]
         public void StudyAddAndUpdateSendFiltersWithReservedCharactersWhole()
         {
             var lRest = mServer.DemoClient();

@@ -141,12 +141,24 @@ namespace cmRestBatch
             // The study must be updated before exporting, so the export uses the new date range.
             SetStudyDate(vStudyGetRes, FirstDate, LastDate);
 
-            // Now update the study object.
-            aRest.StudyUpdate(Project, Study, vStudyGetRes.mJson["Properties"]?.ToString(), "", "", "");
+            // Now update the study object. A failed update stops the row, so no data of the old
+            // date range is exported.
+            PdJsonResult vUpdateRes = aRest.StudyUpdate(Project, Study, vStudyGetRes.mJson["Properties"]?.ToString(), "", "", "");
+            if ((vUpdateRes.mResultStatus != PdResult.Status.Success) || (vUpdateRes.mJson["Error"] != null))
+            {
+                Log(": StudyUpdate error: ", vUpdateRes, EventLogEntryType.Error);
+                return vUpdateRes;
+            }
 
             PdJsonResult vExportRes = aRest.StudyExportData(Project, Study, FieldList );
+            if ((vExportRes.mResultStatus != PdResult.Status.Success) || (vExportRes.mJson["Error"] != null))
+            {
+                Log(": StudyExportData error: ", vExportRes, EventLogEntryType.Error);
+                return vExportRes;
+            }
 
-            // A missing QueryOutput writes an empty file, overwriting any existing one.
+            // A successful export without QueryOutput writes an empty file, overwriting any
+            // existing one.
             File.WriteAllText(OutputFileName, vExportRes.mJson["QueryOutput"]?.ToString());
 
             return vStudyGetRes;
