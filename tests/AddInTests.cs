@@ -233,6 +233,12 @@ namespace MapMagic.Tests
             ArcMapHost.Press("Login Settings");
             ArcMapHost.WaitFor("no user groups at a wrong URL", () => ArcMapHost.Messages.Any(aText => aText.Contains("Unable to retrieve user groups")));
             var lDialog = ArcMapHost.Open<SettingsDialog>();
+            ArcMapHost.Run(() =>
+            {
+                Field<TextBox>(lDialog, "tb_UserKey").Text = Field<TextBox>(lDialog, "tb_UserKeyRepeat").Text = "demo-key";
+                Field<Button>(lDialog, "btn_MmSettings").PerformClick();
+            });
+            ArcMapHost.WaitFor("the missing user group", () => ArcMapHost.Messages.Any(aText => aText.StartsWith("Missing Fields: ") && aText.EndsWith("User Group")));
 
             ArcMapHost.Run(() =>
             {

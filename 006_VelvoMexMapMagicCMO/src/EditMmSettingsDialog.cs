@@ -234,10 +234,12 @@ namespace VelvoMex.MapMagicCMO {
 			try {
 				var response = await lSendDialog.Login(true, aSettingsDialog, aOwner);
 				if (response == null) {
+					lSendDialog.Dispose();
 					return null;
 				}
 			}
 			catch (Exception) {
+				lSendDialog.Dispose();
 				return null;
 			}
 			return lSendDialog;
@@ -319,6 +321,8 @@ namespace VelvoMex.MapMagicCMO {
 
 		private void btn_Cancel_Click(object aSender, EventArgs aE) {
 			mSendDialog?.Logout(this);
+			mSendDialog?.Dispose();
+			mSendDialog = null;
 			Close();
 		}
 

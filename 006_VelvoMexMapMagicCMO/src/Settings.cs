@@ -168,8 +168,8 @@ namespace VelvoMex.MapMagicCMO
                     {
                         var s = RegistryKeyString(key, "MapMagicSettingsList");
                         // Stored as one comma-joined string by WriteToRegistry. An empty string
-                        // gives a list holding one empty entry.
-                        MapMagicSettingsList = s.Split(',').ToList();
+                        // gives an empty list.
+                        MapMagicSettingsList = s.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
                     }
                     catch (Exception)
                     {

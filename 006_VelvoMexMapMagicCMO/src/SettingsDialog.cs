@@ -192,9 +192,12 @@ namespace VelvoMex.MapMagicCMO
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception lException)
             {
-                // nothing to do
+                lSendDialog?.Dispose();
+                EnableButtons(true);
+                MessageBox.Show(this, "Error verifying login details. " + lException.Message, "Error Verifying Login Details",
+                    MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
 
@@ -316,7 +319,17 @@ namespace VelvoMex.MapMagicCMO
 
         protected async void btn_RefreshMmSettings_Click(object aSender, EventArgs aE)
         {
-            // The key must be non-empty and match its repeat before any login is tried.
+            // A user group must be selected, and the key must be non-empty and match its repeat,
+            // before any login is tried.
+            if (cmb_UserGroup.SelectedItem == null)
+            {
+                MessageBox.Show(this,
+                    "Please enter values for the following fields: " + Environment.NewLine + "User Group",
+                    "Missing Fields",
+                    MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+
             if (string.IsNullOrEmpty(tb_UserKey.Text) || 
                 !tb_UserKey.Text.Equals(tb_UserKeyRepeat.Text))
             {
@@ -446,8 +459,10 @@ namespace VelvoMex.MapMagicCMO
                 }
 
             }
-            catch (Exception)
+            catch (Exception lException)
             {
+                lSendDialog.Dispose();
+                MessageBox.Show(this, "Unable to login. " + lException.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return null;
             }
 
@@ -657,7 +672,7 @@ namespace VelvoMex.MapMagicCMO
         {
             string lBaseUrl = tb_BaseUrl.Text;
             string baseUrlAddition = lBaseUrl.EndsWith("/") ? "" : "/";
-            string lAgency = string.Format(@"{0}", cmb_UserGroup.Items[cmb_UserGroup.SelectedIndex]);
+            string lAgency = string.Format(@"{0}", cmb_UserGroup.SelectedItem);
 
             // create auth object
             var lJson = new JObject
@@ -674,8 +689,8 @@ namespace VelvoMex.MapMagicCMO
             lAuth = Uri.EscapeDataString(lAuth);
 
             String lLogin = tb_Login.Text;
-            var lAutoLoginUrl = lBaseUrl + baseUrlAddition + "MAGICAUTO" + "?UserGroup=" + lAgency +
-                "&UserLogin=" + lLogin + "&Auth=" + lAuth +
+            var lAutoLoginUrl = lBaseUrl + baseUrlAddition + "MAGICAUTO" + "?UserGroup=" + Uri.EscapeDataString(lAgency) +
+                "&UserLogin=" + Uri.EscapeDataString(lLogin) + "&Auth=" + lAuth +
                 "&Action=home";
 
             // The link is opened on a thread-pool task so the dialog can close without waiting for

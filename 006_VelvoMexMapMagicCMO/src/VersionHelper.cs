@@ -6,7 +6,7 @@ namespace VelvoMex.MapMagicCMO
 {
     /// <summary>
     /// Static, process-wide cache of version checks against the crash-analysis service. The cached
-    /// answers are never cleared here.
+    /// Crash Magic answers are always those of the last server asked.
     /// </summary>
     static public class VersionHelper
     {
@@ -87,7 +87,10 @@ namespace VelvoMex.MapMagicCMO
                 return mNeedNewerCrashMagic.Value;
             }
 
+            // Nothing of an earlier server is kept: an error below leaves no cached answer.
             mCmVersionUrl = aBaseUrl;
+            mNeedNewerCrashMagic = null;
+            mCrashMagicCurrentVersion = null;
             string trailingslash = (aBaseUrl.EndsWith("/") ? "" : "/");
 
             VelvoMex.CmRestCmds cmhelper = new VelvoMex.CmRestCmds(aBaseUrl + trailingslash + "REST/4.0/", "", "", "", "", "", GetVersion());
