@@ -13,6 +13,7 @@ using ESRI.ArcGIS.ArcMapUI;
 using ESRI.ArcGIS.StandIn;
 using MapMagicForArcMap10REST.Internal;
 using Microsoft.Win32;
+using Newtonsoft.Json;
 using VelvoMex.MapMagicCMO;
 using Xunit;
 
@@ -219,6 +220,31 @@ namespace MapMagic.Tests
             ArcMapHost.Run(() => aForm.Close());
         }
 
+        /// <summary>
+        /// Sets FirstDate in the Advanced editor of a Send dialog to a date before the pickers'
+        /// range: the dialog warns and both dates fall back to today.
+        /// </summary>
+        static void EditFirstDateOutOfRange(SendDialog aDialog)
+        {
+            lock (ArcMapHost.Messages)
+            {
+                ArcMapHost.Messages.Clear();
+            }
+            ArcMapHost.Run(() =>
+            {
+                Field<CheckBox>(aDialog, "cb_Advanced").Checked = true;
+                var lEdit = Field<Button>(aDialog, "btn_EditAdvanced");
+                lEdit.PerformClick();
+                var lText = Field<TextBox>(aDialog, "tb_Advanced");
+                var lParams = JsonConvert.DeserializeObject<RestParams>(lText.Text);
+                lParams.Properties.First(aProperty => aProperty.Name == "FirstDate").Value = new DateTime(1700, 1, 1).ToString("d");
+                lText.Text = JsonConvert.SerializeObject(lParams);
+                lEdit.PerformClick();
+            });
+            Assert.Equal(new[] { "Invalid Date: Date entered in Advanced editor is invalid. Please re-enter dates in the user controls." }, ArcMapHost.Messages);
+            Assert.Equal(DateTime.Today, ArcMapHost.Get(() => Field<DateTimePicker>(aDialog, "dt_FirstDate").Value.Date));
+        }
+
         [Fact]
         public void LoginSettingsVerifyTheLoginAndSaveIt()
         {
@@ -352,6 +378,18 @@ namespace MapMagic.Tests
             ArcMapHost.Press("Send Node");
             var lDialog = ReadySendDialog<SendNodeDialog>();
             Assert.Equal(new[] { "N101", "Node N101" }, new[] { Text(lDialog, "tb_NodeId"), Text(lDialog, "tb_DataName") });
+
+            EditFirstDateOutOfRange(lDialog);
+            // Text the Advanced editor rejects is not read back when the view is hidden.
+            ArcMapHost.Run(() =>
+            {
+                Field<Button>(lDialog, "btn_EditAdvanced").PerformClick();
+                Field<TextBox>(lDialog, "tb_Advanced").Text = "{";
+                Field<Button>(lDialog, "btn_EditAdvanced").PerformClick();
+                Field<CheckBox>(lDialog, "cb_Advanced").Checked = false;
+            });
+            Assert.StartsWith("Invalid Data: ", ArcMapHost.Messages.Last());
+            Assert.Equal("Node N101", Text(lDialog, "tb_DataName"));
             Close(lDialog);
         }
 
@@ -375,6 +413,7 @@ namespace MapMagic.Tests
             var lFrom = ArcMapHost.Get(() => ArcMapHost.View.ToMapPoint(100, 50));
             var lTo = ArcMapHost.Get(() => ArcMapHost.View.ToMapPoint(300, 200));
             Assert.Equal(new[] { lFrom.X, lTo.Y, lTo.X, lFrom.Y }.Select(aValue => aValue.ToString()), new[] { "tb_Xmin", "tb_Ymin", "tb_Xmax", "tb_Ymax" }.Select(aBox => Text(lDialog, aBox)));
+            EditFirstDateOutOfRange(lDialog);
             Close(lDialog);
         }
 
@@ -388,6 +427,7 @@ namespace MapMagic.Tests
             ArcMapHost.Run(() => Mouse("Down", lSize.Width * 1200 / 7000, lSize.Height * 3900 / 5000));
             var lDialog = ReadySendDialog<SendStreetsDialog>();
             Assert.Equal(new[] { "MAIN ST", "1ST AVE", "MAIN ST & 1ST AVE" }, new[] { "tb_Street", "tb_Cross", "tb_DataName" }.Select(aBox => Text(lDialog, aBox)));
+            EditFirstDateOutOfRange(lDialog);
 
             // Closing saves the study name with the user's settings on the server.
             Close(lDialog);

@@ -79,6 +79,11 @@ namespace MapMagic.Tests
                 lDialog.SetIntersectionList(new List<List<string>> { new List<string> { "MAIN ST", "1ST AVE" }, new List<string> { "MAIN ST", "" }, new List<string> { "A", "B", "C" } });
                 var lList = (ListBox)typeof(SelectIntersectionDialog).GetField("lb_IntersectionList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(lDialog);
                 Assert.Equal(new object[] { "MAIN ST & 1ST AVE" }, lList.Items.Cast<object>());
+                // OK with nothing selected keeps the dialog open.
+                lDialog.Show();
+                ((Button)typeof(SelectIntersectionDialog).GetField("btn_Ok", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(lDialog)).PerformClick();
+                Assert.Equal(DialogResult.None, lDialog.DialogResult);
+                Assert.True(lDialog.Visible);
                 lList.SelectedIndex = 0;
                 Assert.Equal(new[] { "MAIN ST", "1ST AVE" }, lDialog.GetSelectedIntersection());
             }

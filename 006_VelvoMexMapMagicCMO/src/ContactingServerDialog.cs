@@ -18,9 +18,9 @@ namespace VelvoMex.MapMagicCMO
         {
             InitializeComponent();
             lbl_ContactingServer.Text = aActionPerformed;
-            // Centers on the parent form; runs after InitializeComponent so the designer-set
-            // client size is already applied.
-            CenterToParent();
+            // Centers on the owner form when shown, once the owner is set and the default start
+            // position has been applied.
+            Load += (aSender, aE) => CenterToParent();
         }
 
         /// <summary>

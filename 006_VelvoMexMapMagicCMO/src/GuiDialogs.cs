@@ -374,8 +374,8 @@ namespace VelvoMex.MapMagicCMO
 
         public List<string> GetSelectedIntersection()
         {
-            // Relies on the selected text having the "A & B" form built by SetIntersectionList.
-            // With nothing selected, Text is empty and there is no second part to read.
+            // Relies on the selected text having the "A & B" form built by SetIntersectionList;
+            // OK is accepted only with an intersection selected.
             var intersection = lb_IntersectionList.Text.Split('&');
             return new List<string>()
             {
@@ -386,6 +386,12 @@ namespace VelvoMex.MapMagicCMO
 
         void btn_Ok_Click(object aSender, System.EventArgs aE)
         {
+            // OK needs a selected intersection: without one the dialog stays open.
+            if (lb_IntersectionList.SelectedIndex < 0)
+            {
+                DialogResult = DialogResult.None;
+                return;
+            }
             Close();
         }
 

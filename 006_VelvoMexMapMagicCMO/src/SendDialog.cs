@@ -330,6 +330,7 @@ namespace VelvoMex.MapMagicCMO
                         lMsg += ": Server not found or unavailable. Check the URL and try again.";
                     }
                     MessageBox.Show(aOwner, lMsg, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    Settings.mFailedLogin = true;
                     Close();
                     return lCloseNhResult;
                 }
@@ -690,13 +691,14 @@ namespace VelvoMex.MapMagicCMO
                 btn_EditAdvanced.Text = "Edit";
                 try
                 {
-                    // On a parse error the old mRestParams is kept, and UpdateControls below
-                    // redraws the controls from it.
-                    mRestParams = JsonConvert.DeserializeObject<RestParams>(tb_Advanced.Text);
+                    // On a parse error, or an empty text, the old mRestParams is kept and shown
+                    // again in the editor, and UpdateControls below redraws the controls from it.
+                    mRestParams = JsonConvert.DeserializeObject<RestParams>(tb_Advanced.Text) ?? throw new JsonSerializationException("No data entered.");
                 }
                 catch(Exception aException) when (aException is JsonReaderException || aException is JsonSerializationException)
                 {
                     MessageBox.Show(Owner, "Invalid data entered in Advanced editor. No changes will be saved. Please check and re-enter data.", "Invalid Data", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    tb_Advanced.Text = mRestParams.ToDisplayString();
                 }
                 UpdateControls();
             }
@@ -874,9 +876,9 @@ namespace VelvoMex.MapMagicCMO
                 if (mJsonResult?.mJson["Error"] != null)
                 {
                     lMsg += string.Format(": {0}", mJsonResult.mJson["Error"]);
-                    MessageBox.Show(Owner, lMsg, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    lProjectExists = false;
                 }
+                MessageBox.Show(Owner, lMsg, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                lProjectExists = false;
             }) && lProjectExists;
             return lSuccess;
         }
@@ -1096,7 +1098,7 @@ namespace VelvoMex.MapMagicCMO
             var lAuth = Uri.EscapeDataString(lEncryptedPassword);
             mHandle = "";
             var lHostSeparator = mSettings.BaseUrl.EndsWith("/") ? "" : "/";
-            string lAutoLoginUrl = mSettings.BaseUrl + lHostSeparator + "MAGICAUTO" + "?UserGroup=" + mSettings.UserGroup + "&UserLogin=" + mLogin + "&Auth=" + lAuth + "&Action=goto" + "&project=" + Uri.EscapeDataString(mRestParams.Project) + "&study=" + Uri.EscapeDataString(mRestParams.Study);
+            string lAutoLoginUrl = mSettings.BaseUrl + lHostSeparator + "MAGICAUTO" + "?UserGroup=" + Uri.EscapeDataString(mSettings.UserGroup) + "&UserLogin=" + Uri.EscapeDataString(mLogin) + "&Auth=" + lAuth + "&Action=goto" + "&project=" + Uri.EscapeDataString(mRestParams.Project) + "&study=" + Uri.EscapeDataString(mRestParams.Study);
             // Only the first report is passed to the browser.
             if (mRestParams.Reports.Count >= 1)
             {
@@ -1302,7 +1304,7 @@ namespace VelvoMex.MapMagicCMO
                 {
                     break;
                 }
-                lSuccess = MakeRestCall(() => { return mCmRestCmds.GetSettingString("MapMagic", lSettingName); }, (JObject aResult) => { lSettingNames[lSettingName] = mJsonResult.mJson["Value"].ToString(); }, () => { MessageBox.Show(Owner, string.Format("Unable to load setting: {0}", mJsonResult.mJson), "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning); lSuccess = false; });
+                lSuccess = MakeRestCall(() => { return mCmRestCmds.GetSettingString("MapMagic", lSettingName); }, (JObject aResult) => { lSettingNames[lSettingName] = mJsonResult.mJson["Value"].ToString(); }, () => { MessageBox.Show(Owner, string.Format("Unable to load setting: {0}", mJsonResult.mJson), "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning); lSuccess = false; }) && lSuccess;
             }
             if (!lSuccess)
             {
@@ -1367,7 +1369,7 @@ namespace VelvoMex.MapMagicCMO
                     }
                     MessageBox.Show(Owner, lMsg, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     lSuccess = false;
-                });
+                }) && lSuccess;
             }
         }
 

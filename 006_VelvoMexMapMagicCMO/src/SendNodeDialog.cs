@@ -161,12 +161,12 @@ namespace VelvoMex.MapMagicCMO
             // Try populating the user controls with the properties in the selection dialog.
             try
             {
-                // Dates come back from the Advanced text as strings; a value that cannot be parsed
-                // falls back to today for both dates.
+                // Dates come back from the Advanced text as strings; a value that cannot be parsed,
+                // or lies outside the pickers' range, falls back to today for both dates.
                 this.dt_FirstDate.Value = DateTime.Parse(this.GetPropertyValue("FirstDate"));
                 this.dt_LastDate.Value = DateTime.Parse(this.GetPropertyValue("LastDate"));
             }
-            catch (FormatException)
+            catch (Exception lException) when (lException is FormatException || lException is ArgumentException)
             {
                 // Did not parse correctly so we have invalid attributes.
                 MessageBox.Show(this.Owner, "Date entered in Advanced editor is invalid. Please re-enter dates in the user controls.", "Invalid Date", MessageBoxButtons.OK, MessageBoxIcon.Warning);

@@ -171,7 +171,7 @@ namespace VelvoMex.MapMagicCMO
                 this.dt_FirstDate.Value = DateTime.Parse(this.GetPropertyValue("FirstDate"));
                 this.dt_LastDate.Value = DateTime.Parse(this.GetPropertyValue("LastDate"));
             }
-            catch (FormatException)
+            catch (Exception lException) when (lException is FormatException || lException is ArgumentException)
             {
                 // Did not parse correctly so we have invalid attributes.
                 MessageBox.Show(this.Owner, "Date entered in Advanced editor is invalid. Please re-enter dates in the user controls.", "Invalid Date", MessageBoxButtons.OK, MessageBoxIcon.Warning);

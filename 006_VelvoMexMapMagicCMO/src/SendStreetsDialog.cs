@@ -199,12 +199,12 @@ namespace VelvoMex.MapMagicCMO
             base.UpdateControls();
             try
             {
-                // Dates typed in the Advanced editor must parse under the current culture. Only a
-                // FormatException is caught here.
+                // Dates typed in the Advanced editor must parse under the current culture and lie
+                // in the pickers' range.
                 dt_FirstDate.Value = DateTime.Parse(GetPropertyValue("FirstDate"));
                 dt_LastDate.Value = DateTime.Parse(GetPropertyValue("LastDate"));
             }
-            catch (FormatException)
+            catch (Exception lException) when (lException is FormatException || lException is ArgumentException)
             {
                 MessageBox.Show(Owner, "Date entered in Advanced editor is invalid. Please re-enter dates in the user controls.",
                     "Invalid Date", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -296,6 +296,7 @@ namespace VelvoMex.MapMagicCMO
             if (!CreateStudyAndReports())
             {
                 MessageBox.Show(Owner, "Error creating Study and Reports.");
+                Logout(Owner);
                 return;
             }
 
@@ -312,8 +313,7 @@ namespace VelvoMex.MapMagicCMO
 	            from lReport in mRestParams.Reports
 	            select CreatePdf(lReport.Report ?? "", lReport.ObjType, lReport.Layout));
 
-            // After a failed login or study creation the method returns early and never reaches
-            // Logout.
+            // After a failed login there is no session; a failed study creation logs out above.
             Logout(Owner);
         }
 
