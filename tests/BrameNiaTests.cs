@@ -69,6 +69,15 @@ namespace MapMagic.Tests
         }
 
         [Fact]
+        public void FilePromptWithNoFileOpensNothing()
+        {
+            using (var lForm = new Form1())
+            {
+                typeof(Form1).GetMethod("uxXMLSourceFilePrompt_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(lForm, new object[] { null, EventArgs.Empty });
+            }
+        }
+
+        [Fact]
         public void MissingFilesFailProcessing()
         {
             string lLog = Validate("none.xml", "none.xsd");

@@ -197,9 +197,18 @@ namespace BrameNia
                 && System.IO.File.Exists(uxXSDSourceFile.Text))
             {
                 XmlReaderSettings lSettings = new XmlReaderSettings();
-                // The schema is loaded before the try below, so an exception from loading it
-                // leaves this handler without being logged.
-                lSettings.Schemas.Add("http://drives.colorado.gov/dr3447a", uxXSDSourceFile.Text);
+                // A schema that does not load, such as one of another target namespace, is logged
+                // and nothing is validated.
+                try
+                {
+                    lSettings.Schemas.Add("http://drives.colorado.gov/dr3447a", uxXSDSourceFile.Text);
+                }
+                catch (Exception ex) when (ex is XmlSchemaException || ex is XmlException)
+                {
+                    WriteToValidationLog("EXCEPTION: " + ex.Message, Color.Magenta, 2);
+                    WriteToValidationLog("Processing failed.", Color.Red);
+                    return;
+                }
                 lSettings.ValidationType = ValidationType.Schema;
                 // Without this flag, schema warnings are not passed to the handler at all.
                 lSettings.ValidationFlags |= XmlSchemaValidationFlags.ReportValidationWarnings;
@@ -245,7 +254,7 @@ namespace BrameNia
                 WriteToValidationLog("Processing failed.", Color.Red);
             }
 
-            // The counts are printed even when processing failed; in that case they stay zero.
+            // The counts are printed even when a file is missing; in that case they stay zero.
             WriteToValidationLog(String.Format("Error count: {0}", mErrorCount), Color.Black);
             WriteToValidationLog(String.Format("Duplicate count: {0}", mDuplicateCount), Color.Black);
             WriteToValidationLog(String.Format("Ignored count: {0}", mIgnoredCount), Color.Black);
@@ -285,11 +294,15 @@ namespace BrameNia
 
         /// <summary>
         /// Opens a file or link with its associated program. A Win32Exception falls back to
-        /// starting a text editor by executable name. Exceptions raised by that fallback are not
-        /// caught here.
+        /// starting a text editor by executable name; when that fails too, a message says so. An
+        /// empty file name opens nothing.
         /// </summary>
         private void ShellExecFile(string aFileName)
         {
+            if (string.IsNullOrEmpty(aFileName))
+            {
+                return;
+            }
             try
             {
                 using (Process lProcess = new Process())
@@ -325,6 +338,10 @@ namespace BrameNia
                         // The quotes keep a path that contains spaces as a single argument.
                         lProcess.StartInfo.Arguments = "\"" + aFileName + "\"";
                         lProcess.Start();
+                    }
+                    catch (Win32Exception ex)
+                    {
+                        MessageBox.Show(this, "Unable to open " + aFileName + ": " + ex.Message, "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     }
                     finally
                     {
