@@ -57,7 +57,7 @@ namespace cmRestBatch
         {
             using (EventLog vLog = new EventLog { Log = "VelvoMex", Source = "VelvoMex" })
             {
-                vLog.WriteEntry("cmRESTBatch: " + Environment.NewLine + aMessage, aEntryType, 102, (short)1);
+                vLog.WriteEntry("cmRESTBatch: " + Environment.NewLine + aMessage, aEntryType, 102, 1);
                 Console.WriteLine("cmRESTBatch: " + Environment.NewLine + aMessage);
             }
         }

@@ -52,16 +52,16 @@ namespace cmRestBatch
 
         public override PdJsonResult Execute(CmRestCmds aRest)
         {
-            PdJsonResult ldapRes = aRest.ExportStudyToTable(Project, Study, FieldList, Connection, WriteTable, OverwriteTable);
+            PdJsonResult vExportRes = aRest.ExportStudyToTable(Project, Study, FieldList, Connection, WriteTable, OverwriteTable);
 
             // A failed call is treated the same whether the server returns a non-Ok status or an
             // Error member in the JSON.
-            if ((ldapRes.mResultStatus != PdResult.Status.Success) || (ldapRes.mJson["Error"] != null))
+            if ((vExportRes.mResultStatus != PdResult.Status.Success) || (vExportRes.mJson["Error"] != null))
             {
-                Log( ": ExportStudyToTable error: ", ldapRes, System.Diagnostics.EventLogEntryType.Error);
+                Log( ": ExportStudyToTable error: ", vExportRes, System.Diagnostics.EventLogEntryType.Error);
             }
 
-            return ldapRes;
+            return vExportRes;
         }
     }
 }

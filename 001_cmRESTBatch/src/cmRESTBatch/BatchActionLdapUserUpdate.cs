@@ -29,16 +29,16 @@ namespace cmRestBatch
 
         public override PdJsonResult Execute(CmRestCmds aRest)
         {
-            PdJsonResult ldapRes = aRest.LdapUserUpdate(LdapQuery);
+            PdJsonResult vLdapRes = aRest.LdapUserUpdate(LdapQuery);
 
             // Expect a JSON like: ... or if error:
             // { "mJson" : "{ "Error": true, "message": "Unable to find correct LDAP values for account testUser3", "status": "Error"} }
-            if ((ldapRes.mResultStatus != PdResult.Status.Success) || (ldapRes.mJson["Error"] != null))
+            if ((vLdapRes.mResultStatus != PdResult.Status.Success) || (vLdapRes.mJson["Error"] != null))
             {
-                Log( ": LdapUserUpdate error: ", ldapRes, System.Diagnostics.EventLogEntryType.Error);
+                Log( ": LdapUserUpdate error: ", vLdapRes, System.Diagnostics.EventLogEntryType.Error);
             }
 
-            return ldapRes;
+            return vLdapRes;
         }
     }
 }

@@ -11,7 +11,7 @@ namespace cmRestBatch
     {
         // [0][1]           [2][3]        [4]       [5]      
         // action, userGroup, userLogin, userPassword, encryptionKey, xmlToDb 
-        private const int ColXmLtoDb = 5;
+        private const int ColXmlToDb = 5;
 
         public string XmlToDb { get; set; }
             
@@ -22,22 +22,22 @@ namespace cmRestBatch
 
         public BatchActionXmlToDbImport(string[] aInputFields) : base(aInputFields)
         {
-            XmlToDb = aInputFields[ColXmLtoDb];
+            XmlToDb = aInputFields[ColXmlToDb];
         }
 
         public static string ActionName = "xmltodbimport";
 
         public override PdJsonResult Execute(CmRestCmds aRest)
         {
-            PdJsonResult ldapRes = aRest.ImportXmlToDb(XmlToDb);
+            PdJsonResult vImportRes = aRest.ImportXmlToDb(XmlToDb);
 
             // Failures are only logged; the result goes back to Main, which does not check it.
-            if ((ldapRes.mResultStatus != PdResult.Status.Success) || (ldapRes.mJson["Error"] != null))
+            if ((vImportRes.mResultStatus != PdResult.Status.Success) || (vImportRes.mJson["Error"] != null))
             {
-                Log( ": ImportXmlToDb error: ", ldapRes, System.Diagnostics.EventLogEntryType.Error);
+                Log( ": ImportXmlToDb error: ", vImportRes, System.Diagnostics.EventLogEntryType.Error);
             }
 
-            return ldapRes;
+            return vImportRes;
         }
     }
 }

@@ -29,17 +29,17 @@ namespace cmRestBatch.cmRestBatch
 
         public override PdJsonResult Execute(CmRestCmds aRest)
         {
-            PdJsonResult ldapRes = aRest.VersionNh();
+            PdJsonResult vVersionRes = aRest.VersionNh();
 
-            if ((ldapRes.mResultStatus != PdResult.Status.Success) || (ldapRes.mJson["Error"] != null))
+            if ((vVersionRes.mResultStatus != PdResult.Status.Success) || (vVersionRes.mJson["Error"] != null))
             {
-                Log( ": BatchActionVersion error: ", ldapRes, System.Diagnostics.EventLogEntryType.Error);
+                Log( ": BatchActionVersion error: ", vVersionRes, System.Diagnostics.EventLogEntryType.Error);
             }
 
             // The JSON is written even when the call failed, so the file may hold the error
             // instead; an empty file name skips writing.
-            if (!string.IsNullOrEmpty(FileName)) File.WriteAllText(FileName, ldapRes.mJson.ToString(Newtonsoft.Json.Formatting.Indented));
-            return ldapRes;
+            if (!string.IsNullOrEmpty(FileName)) File.WriteAllText(FileName, vVersionRes.mJson.ToString(Newtonsoft.Json.Formatting.Indented));
+            return vVersionRes;
         }
     }
 }
