@@ -396,7 +396,7 @@ namespace VelvoMex
             PdJsonResult lPdJsonResult = null;
             try
             {
-                lPdJsonResult = await Task.Run(() => mRest.PostServerJson($"{mRestUrl}{aEndpoint}", aParams, "rf", GetFormat() ?? ""));
+                lPdJsonResult = await Task.Run(() => mRest.PostServerJson($"{mRestUrl}{aEndpoint}", aParams, "rf", GetFormat()));
             }
             catch (Exception lE)
             {
