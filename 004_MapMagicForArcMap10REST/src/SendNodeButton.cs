@@ -71,9 +71,6 @@ namespace MapMagicForArcMap10REST
                                 .Descendants("ArcGIS")
                                 .Descendants("NodeLayers");
 
-                            // Not read afterwards.
-                            var theNodeStudyList = theNodeStudy.ToList();
-
                             // Each Layer must have Name and NodeIdField children; a missing one
                             // makes Element return null and .Value throws when the query is
                             // enumerated in the loop.
@@ -157,7 +154,7 @@ namespace MapMagicForArcMap10REST
                             // either.
                             if (!VelvoMex.MapMagicCMO.Settings.mFailedLogin.Value)
                             {
-                                // ArcMapWrapper implements the ArcObjects interface (IWin32Window) that wraps the ArcMap window
+                                // ArcMapWrapper implements the Windows Forms interface (IWin32Window) that wraps the ArcMap window
                                 MmGlobal.mSendNodeDialog.Show(arcMap);
                             }
                         }

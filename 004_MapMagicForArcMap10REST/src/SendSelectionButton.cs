@@ -65,8 +65,6 @@ namespace MapMagicForArcMap10REST
                                 .Descendants("ArcGIS")
                                 .Descendants("QueryLayers");
 
-                            // Not read afterwards.
-                            var layerDataList = queryLayers.ToList();
                             // Each Layer must have Name and CaseIdField children, or .Value throws
                             // while the loop enumerates the query.
                             var layerDataElements = queryLayers.Elements("Layer");
@@ -113,7 +111,7 @@ namespace MapMagicForArcMap10REST
                         // dialog with no message.
                         if (!VelvoMex.MapMagicCMO.Settings.mFailedLogin.Value)
                         {
-                            // ArcMapWrapper implements the ArcObjects interface (IWin32Window) that wraps the ArcMap window
+                            // ArcMapWrapper implements the Windows Forms interface (IWin32Window) that wraps the ArcMap window
                             MmGlobal.mSendSelectionDialog.Show(arcMap);
                         }
                     }
