@@ -136,8 +136,8 @@ namespace MapMagicForArcMap10REST
           {
             for (int i = 0; i < lyrFlds.FieldCount; i++)
             {
-              string strng = lyrFlds.get_Field(i).Name;
-              aLayerFieldNames[aPath].Add(strng);
+              string fldName = lyrFlds.get_Field(i).Name;
+              aLayerFieldNames[aPath].Add(fldName);
             }
           }
           else if (aParent is MapServerQuerySublayer)

@@ -59,7 +59,7 @@ namespace MapMagicForArcMap10REST
     }
 
     /// <summary>
-    /// Defines the IDs on the plus side of ThisAddIn.
+    /// The IDs of the add-in's commands.
     /// </summary>
     internal class IDs
     {
