@@ -45,8 +45,7 @@ namespace PdEncryptionU
                         return null;
                     }
                 }
-                var loadedAssembly2 = System.Reflection.Assembly.LoadFrom(pathname);
-                return loadedAssembly2;
+                return System.Reflection.Assembly.LoadFrom(pathname);
             };
             mAssemblyResolveInitialized = true;
         }

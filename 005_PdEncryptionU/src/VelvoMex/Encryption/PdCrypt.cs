@@ -96,12 +96,10 @@ namespace VelvoMex.Encryption
             var saltArray = hashedArray.Take(16).ToArray();
             var key = CreateKeyForSalt(aKey, saltArray);
             var encryptedTextWithoutSalt = hashedArray.Skip(16).ToArray();
-            var result = DecryptStringFromBytes(encryptedTextWithoutSalt, key);
-
-            return result;
+            return DecryptStringFromBytes(encryptedTextWithoutSalt, key);
         }
 
-        #region hashBrowns
+        #region password hashing
         public static string HashPassword(string aPassword)
         {
             KeyDerivationPrf Pbkdf2Prf = KeyDerivationPrf.HMACSHA256;  //default to HMACSHA256
@@ -116,7 +114,7 @@ namespace VelvoMex.Encryption
             var outputBytes = new byte[13 + salt.Length + subkey.Length];
             outputBytes[0] = 0x01; // format marker #1 means it's a version 3 password
             WriteNetworkByteOrder(outputBytes, 1, (uint)Pbkdf2Prf);
-            WriteNetworkByteOrder(outputBytes, 5, (uint)10000);
+            WriteNetworkByteOrder(outputBytes, 5, 10000);
             WriteNetworkByteOrder(outputBytes, 9, (uint)salt.Length);
             Buffer.BlockCopy(salt, 0, outputBytes, 13, salt.Length);
             Buffer.BlockCopy(subkey, 0, outputBytes, 13 + salt.Length, subkey.Length);
@@ -129,7 +127,7 @@ namespace VelvoMex.Encryption
             if (decodedBinary[0] != 0x01) return false;     //this byte in the decodedBinary signals that it's a version3 hash.
 
             //the next 12 bytes in decodedBinary are to tell us the variablses used in this decodedBinary:
-            var Pbkdf2Prf = (KeyDerivationPrf)(int)ReadNetworkByteOrder(decodedBinary, 1);
+            var Pbkdf2Prf = (KeyDerivationPrf)ReadNetworkByteOrder(decodedBinary, 1);
             int Pbkdf2IterCount = (int)ReadNetworkByteOrder(decodedBinary, 5);
             int saltLength = (int)ReadNetworkByteOrder(decodedBinary, 9);
 
