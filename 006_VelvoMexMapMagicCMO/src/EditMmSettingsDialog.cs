@@ -212,7 +212,7 @@ namespace VelvoMex.MapMagicCMO {
 			string xml = xDoc.ToString(SaveOptions.DisableFormatting);
 			if (!string.IsNullOrEmpty(mSendDialog?.GetMapMagicPsrAttrName())){
 				// Overwrites the named settings as type "mapmagicsettings".
-				await mSendDialog.WritePsrAttrXmlAsync("", "", "", "", mSendDialog.GetMapMagicPsrAttrName(), "mapmagicsettings",
+				await mSendDialog.WritePsrAttrXmlAsync("", "", "", "", mSendDialog.GetMapMagicPsrAttrName(), Settings.MapMagicPsrAttrObjType,
 					xml, "Saving Map Magic Settings...", this);
 
 				mSendDialog.Logout(this);
@@ -535,7 +535,7 @@ namespace VelvoMex.MapMagicCMO {
 		}
 
 		private void btn_Help_Click(object aSender, EventArgs aE) {
-			System.Diagnostics.Process.Start("http://www.apps-help.example/apps?app=mapmagic&id=Map-Magic-for-ArcGIS");
+			System.Diagnostics.Process.Start(Settings.MapMagicHelpUrl);
 		}
 
 		/// <summary>

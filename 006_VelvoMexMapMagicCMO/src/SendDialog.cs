@@ -193,7 +193,7 @@ namespace VelvoMex.MapMagicCMO
             {
                 // Keeps only CmSqlObject entries whose ObjType is exactly "mapmagicsettings", then
                 // takes their Name values. The comparison below is ordinal and case-sensitive.
-                var lAttrs = GetCmSqlObjects(aResultJson["PSRattrList"].ToString()).Elements("ObjType").Where(lObj => lObj.Value == "mapmagicsettings").Select(lObj => lObj.Parent).Elements("Name").Select(lFilterEl => lFilterEl.Value);
+                var lAttrs = GetCmSqlObjects(aResultJson["PSRattrList"].ToString()).Elements("ObjType").Where(lObj => lObj.Value == Settings.MapMagicPsrAttrObjType).Select(lObj => lObj.Parent).Elements("Name").Select(lFilterEl => lFilterEl.Value);
                 foreach (string lAttr in lAttrs)
                 {
                     if (lAttr.Equals(aMmSettingsName))
@@ -237,7 +237,7 @@ namespace VelvoMex.MapMagicCMO
                 if (mVersionDialog == null || mVersionDialog.IsDisposed)
                 {
                     mVersionDialog = new VersionDialog();
-                    mVersionDialog.SetWarningText(VersionDialog.Apps.Cm, VersionHelper.mCrashMagicCurrentVersion, new Version("4.1.13.0"), VersionHelper.mCrashMagicVersionLink);
+                    mVersionDialog.SetWarningText(VersionDialog.Apps.Cm, VersionHelper.mCrashMagicCurrentVersion, new Version(VersionHelper.CrashMagicAtLeastVersion), VersionHelper.mCrashMagicVersionLink);
                 }
                 if(!mVersionDialog.Visible)
                 {
@@ -1073,7 +1073,7 @@ namespace VelvoMex.MapMagicCMO
         protected void DisplayPdfLinks()
         {
             DisplayPdfLinksDialog lPdfLinksDialog = new DisplayPdfLinksDialog();
-            lPdfLinksDialog.Text = "Map Magic - PDF Reports: " + mRestParams.Study;
+            lPdfLinksDialog.Text = DisplayPdfLinksDialog.DefaultTitle + mRestParams.Study;
             lPdfLinksDialog.SetPdfReportNames(mPdfReports);
             lPdfLinksDialog.Show(this);
             return;
@@ -1135,7 +1135,7 @@ namespace VelvoMex.MapMagicCMO
                     return "";
                 }
             }
-            var lMmSettingsXml = LoadPsrAttrXml(mSettings.MapMagicSettingsPsrAttrName, "mapmagicsettings", Owner);
+            var lMmSettingsXml = LoadPsrAttrXml(mSettings.MapMagicSettingsPsrAttrName, Settings.MapMagicPsrAttrObjType, Owner);
             if (aSettingsDialog != null)
             {
                 aSettingsDialog.Dispose();
@@ -1304,7 +1304,7 @@ namespace VelvoMex.MapMagicCMO
                 {
                     break;
                 }
-                lSuccess = MakeRestCall(() => { return mCmRestCmds.GetSettingString("MapMagic", lSettingName); }, (JObject aResult) => { lSettingNames[lSettingName] = mJsonResult.mJson["Value"].ToString(); }, () => { MessageBox.Show(Owner, string.Format("Unable to load setting: {0}", mJsonResult.mJson), "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning); lSuccess = false; }) && lSuccess;
+                lSuccess = MakeRestCall(() => { return mCmRestCmds.GetSettingString(Settings.MapMagicSettingsCategory, lSettingName); }, (JObject aResult) => { lSettingNames[lSettingName] = mJsonResult.mJson["Value"].ToString(); }, () => { MessageBox.Show(Owner, string.Format("Unable to load setting: {0}", mJsonResult.mJson), "Warning", MessageBoxButtons.OK, MessageBoxIcon.Warning); lSuccess = false; }) && lSuccess;
             }
             if (!lSuccess)
             {
@@ -1360,7 +1360,7 @@ namespace VelvoMex.MapMagicCMO
                 {
                     break;
                 }
-                lSuccess = MakeRestCall(() => { return mCmRestCmds.SetSettingString("MapMagic", lSettingName, lSettingNames[lSettingName]); }, (JObject aResult) => { }, () =>
+                lSuccess = MakeRestCall(() => { return mCmRestCmds.SetSettingString(Settings.MapMagicSettingsCategory, lSettingName, lSettingNames[lSettingName]); }, (JObject aResult) => { }, () =>
                 {
                     var lMsg = "Unable to write setting.";
                     if (mJsonResult?.mJson != null)

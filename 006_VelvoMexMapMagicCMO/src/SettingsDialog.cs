@@ -366,7 +366,7 @@ namespace VelvoMex.MapMagicCMO
                     // Keeps the Name of every object whose ObjType is "mapmagicsettings".
                     var lPsrArray = SendDialog.GetCmSqlObjects(aResultJson["PSRattrList"].ToString());
                     IEnumerable<string> lMmFilters =
-                        from lFilterEl in (from lObj in lPsrArray.Elements("ObjType") where lObj.Value == "mapmagicsettings" select lObj.Parent).Elements("Name")
+                        from lFilterEl in (from lObj in lPsrArray.Elements("ObjType") where lObj.Value == Settings.MapMagicPsrAttrObjType select lObj.Parent).Elements("Name")
                         select lFilterEl.Value;
 
                     // Must end up with a list that accepts Add, because a created default profile
@@ -377,7 +377,7 @@ namespace VelvoMex.MapMagicCMO
                     {
                         // With no profiles on the server, one named "Default" is created there and
                         // added locally so it can be selected.
-                        if (!lSendDialog.PsrAttrAdd(MapMagicSettingsDefaultName, "mapmagicsettings", this))
+                        if (!lSendDialog.PsrAttrAdd(MapMagicSettingsDefaultName, Settings.MapMagicPsrAttrObjType, this))
                             MessageBox.Show(this, "No Map Magic Settings available, and could not create new Map Magic Settings (" + MapMagicSettingsDefaultName + ").", "Error",
                                 MessageBoxButtons.OK, MessageBoxIcon.Error);
                         else
@@ -491,7 +491,7 @@ namespace VelvoMex.MapMagicCMO
             }
 
             string baseUrlAddition = aBaseUrl.EndsWith("/") ? "" : "/";
-            var lCmCmds = new VelvoMex.CmRestCmds(aBaseUrl + baseUrlAddition + "REST/4.0/", "", "", "", "", "", VersionHelper.GetVersion());
+            var lCmCmds = new VelvoMex.CmRestCmds(aBaseUrl + baseUrlAddition + SendDialog.RestTag, "", "", "", "", "", VersionHelper.GetVersion());
 
             // look up user groups
             var LProgress = new ContactingServerDialog("Getting user groups...");
@@ -561,7 +561,7 @@ namespace VelvoMex.MapMagicCMO
                 // to this.
                 string lUrl = tb_BaseUrl.Text;
                 lUrl += lUrl.EndsWith("/") ? "" : "/";
-                mLogoUrl = lUrl + @"Files/RT/$Group$/";
+                mLogoUrl = lUrl + Settings.CrashMagicLogoUrlEnd;
 
                 // The saved group is preferred, otherwise the first one, and its logo is loaded
                 // either way.

@@ -44,7 +44,7 @@ namespace VelvoMex.MapMagicCMO
             System.Version version = VelvoMex.MapMagicCMO.VersionHelper.GetVersion();
             string trailingslash = (aBaseUrl.EndsWith("/") ? "" : "/");
 
-            VelvoMex.CmRestCmds cmhelper = new VelvoMex.CmRestCmds(aBaseUrl + trailingslash + "REST/4.0/", "", "", "", "", "", GetVersion());
+            VelvoMex.CmRestCmds cmhelper = new VelvoMex.CmRestCmds(aBaseUrl + trailingslash + SendDialog.RestTag, "", "", "", "", "", GetVersion());
             PdJsonResult jsonVersion = cmhelper.VersionNhExt(MapMagicProductName);
             if (jsonVersion.mResultStatus == PdResult.Status.Success)
             {
@@ -93,7 +93,7 @@ namespace VelvoMex.MapMagicCMO
             mCrashMagicCurrentVersion = null;
             string trailingslash = (aBaseUrl.EndsWith("/") ? "" : "/");
 
-            VelvoMex.CmRestCmds cmhelper = new VelvoMex.CmRestCmds(aBaseUrl + trailingslash + "REST/4.0/", "", "", "", "", "", GetVersion());
+            VelvoMex.CmRestCmds cmhelper = new VelvoMex.CmRestCmds(aBaseUrl + trailingslash + SendDialog.RestTag, "", "", "", "", "", GetVersion());
             PdJsonResult jsonVersion = cmhelper.VersionNh();
             if (jsonVersion.mResultStatus == PdResult.Status.Success)
             {
