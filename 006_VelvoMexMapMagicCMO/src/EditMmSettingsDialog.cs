@@ -75,10 +75,10 @@ namespace VelvoMex.MapMagicCMO {
 			if (xmlTask != null) {
 				string xml = await (xmlTask);
 				if (!string.IsNullOrEmpty(xml)) {
-					List<XElement> argcisEls = XDocument.Parse(xml).Descendants("MapMagicSettings").Descendants("ArcGIS").ToList();
-					List<XElement> queryLayerEls = argcisEls.Descendants("QueryLayers").ToList();
-					List<XElement> centerLayerEls = argcisEls.Descendants("CenterlineLayers").ToList();
-					List<XElement> nodeLayerEls = argcisEls.Descendants("NodeLayers").ToList();
+					List<XElement> arcgisEls = XDocument.Parse(xml).Descendants("MapMagicSettings").Descendants("ArcGIS").ToList();
+					List<XElement> queryLayerEls = arcgisEls.Descendants("QueryLayers").ToList();
+					List<XElement> centerLayerEls = arcgisEls.Descendants("CenterlineLayers").ToList();
+					List<XElement> nodeLayerEls = arcgisEls.Descendants("NodeLayers").ToList();
 
 					List<LayerFieldNames> crashLayers = GetLayerList(queryLayerEls, "CaseIdField");
 					List<LayerFieldNames> centerLayers = GetLayerList(centerLayerEls, "StreetNameField", "PrefixNameField",
@@ -100,24 +100,24 @@ namespace VelvoMex.MapMagicCMO {
 					}
 
 					foreach (DataGridViewRow row in dgv_CenterLayers.Rows) {
-						foreach (LayerFieldNames layers in centerLayers) {
-							if (row.Cells[LayerCol].Value.Equals(layers.LayerName)) {
+						foreach (LayerFieldNames layer in centerLayers) {
+							if (row.Cells[LayerCol].Value.Equals(layer.LayerName)) {
 								if (row.Cells[SelectCol] is DataGridViewCheckBoxCell selectCell) {
 									selectCell.Value = true;
 								}
 								DataGridViewComboBoxCell streetCombo = (DataGridViewComboBoxCell)row.Cells[StreetCol];
-								if (streetCombo.Items.Contains(layers.Field1)) {
-									streetCombo.Value = layers.Field1;
+								if (streetCombo.Items.Contains(layer.Field1)) {
+									streetCombo.Value = layer.Field1;
 								}
 
 								DataGridViewComboBoxCell prefixCombo = (DataGridViewComboBoxCell)row.Cells[PrefixCol];
-								if (prefixCombo.Items.Contains(layers.Field2)) {
-									prefixCombo.Value = layers.Field2;
+								if (prefixCombo.Items.Contains(layer.Field2)) {
+									prefixCombo.Value = layer.Field2;
 								}
 
 								DataGridViewComboBoxCell postfixCombo = (DataGridViewComboBoxCell)row.Cells[PostfixCol];
-								if (postfixCombo.Items.Contains(layers.Field3)) {
-									postfixCombo.Value = layers.Field3;
+								if (postfixCombo.Items.Contains(layer.Field3)) {
+									postfixCombo.Value = layer.Field3;
 								}
 							}
 						}
@@ -270,7 +270,7 @@ namespace VelvoMex.MapMagicCMO {
 		}
 
 		private XElement GetSelectedNodeLayers() {
-			var queryEls = new XElement("NodeLayers");
+			var nodeEls = new XElement("NodeLayers");
 			foreach (DataGridViewRow row in dgv_NodeLayers.Rows) {
 				if ((bool?)((DataGridViewCheckBoxCell)row.Cells[SelectCol]).Value ?? false) {
 					try {
@@ -282,18 +282,18 @@ namespace VelvoMex.MapMagicCMO {
 								new XElement("Name", layerName),
 								new XElement("NodeIdField", comboBoxValue)
 							);
-							queryEls.Add(nodeEl);
+							nodeEls.Add(nodeEl);
 						}
 					}
 					catch (Exception) {
 					}
 				}
 			}
-			return queryEls;
+			return nodeEls;
 		}
 
 		private XElement GetSelectedCenterlineLayers() {
-			var queryEls = new XElement("CenterlineLayers");
+			var centerlineEls = new XElement("CenterlineLayers");
 			foreach (DataGridViewRow row in dgv_CenterLayers.Rows) {
 				if ((bool?)((DataGridViewCheckBoxCell)row.Cells[SelectCol]).Value ?? false) {
 					try {
@@ -303,20 +303,20 @@ namespace VelvoMex.MapMagicCMO {
 						string comboPostfixValue = (string)((DataGridViewComboBoxCell)row.Cells[PostfixCol]).Value;
 						if (!mLayerFieldNames.ContainsKey(layerName)) {
 							mLayerFieldNames.Add(layerName, comboStreetValue);
-							var queryEl = new XElement("Layer",
+							var centerlineEl = new XElement("Layer",
 								new XElement("Name", layerName),
 								new XElement("StreetNameField", comboStreetValue),
 								new XElement("PrefixNameField", comboPrefixValue),
 								new XElement("PostfixNameField", comboPostfixValue)
 							);
-							queryEls.Add(queryEl);
+							centerlineEls.Add(centerlineEl);
 						}
 					}
 					catch (Exception) {
 					}
 				}
 			}
-			return queryEls;
+			return centerlineEls;
 		}
 
 		private void btn_Cancel_Click(object aSender, EventArgs aE) {
@@ -425,8 +425,8 @@ namespace VelvoMex.MapMagicCMO {
 
 				return;
 			}
-			string fullMmsPequivPath = @"""" + mSendDialog.GetMapMagicPsrAttrName() + @"""";
-			lbl_MapMagicSettingsName.Text = MapMagicSettingsNameLeadIn + fullMmsPequivPath;
+			string quotedMmSettingsName = @"""" + mSendDialog.GetMapMagicPsrAttrName() + @"""";
+			lbl_MapMagicSettingsName.Text = MapMagicSettingsNameLeadIn + quotedMmSettingsName;
 
 			await mSendDialog.GetPsrAttrListAsync(true, "Retrieving study definitions...", aResultJson => {
 				cmb_XyStudyDef.Items.Clear();

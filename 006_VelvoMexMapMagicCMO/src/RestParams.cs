@@ -117,27 +117,27 @@ namespace VelvoMex.MapMagicCMO
             // A null argument throws at Split.
             Reports = new List<ReportInfo>();
 
-            string[] x = aSettingsSelectedReports.Split(',');
-            foreach (string Report in x)
+            string[] entries = aSettingsSelectedReports.Split(',');
+            foreach (string entry in entries)
             {
-                string[] y = Report.Split(':');
+                string[] parts = entry.Split(':');
                 // Entries without exactly one colon are skipped silently. For example, "a:b:c" or
                 // a blank entry from a trailing comma is dropped.
-                if (y.Length == 2) 
+                if (parts.Length == 2) 
                 {
                     // The text after the colon is used as both the report name and the template.
-                    ReportInfo r = new ReportInfo { Report = y[1], ObjType = y[0], Template = y[1] };
-                    if (r.ObjType.Contains("layout"))
+                    ReportInfo reportInfo = new ReportInfo { Report = parts[1], ObjType = parts[0], Template = parts[1] };
+                    if (reportInfo.ObjType.Contains("layout"))
                     {
-                        r.Layout = r.Template;
+                        reportInfo.Layout = reportInfo.Template;
                     }
                     else
                     {
                         // An example: ObjType "chart.template" gives Layout "Default.chart".
-                        r.Layout = "Default." + r.ObjType.Replace(".template", "");
+                        reportInfo.Layout = "Default." + reportInfo.ObjType.Replace(".template", "");
                     }
 
-                    Reports.Add(r);
+                    Reports.Add(reportInfo);
                 }
             }
         }

@@ -62,7 +62,7 @@ namespace VelvoMex.MapMagicCMO
         /// </summary>
         public static VersionDialog mVersionDialog;
 
-        protected System.ComponentModel.IContainer cl = null;
+        private System.ComponentModel.IContainer components = null;
         protected Label lbl_Heading;
         protected Label lbl_LoggedInAs;
         protected Panel pnl_CrashData;
@@ -1158,15 +1158,15 @@ namespace VelvoMex.MapMagicCMO
                     return "";
                 }
             }
-            var lFalse = "";
+            var lProjection = "";
             // The XY study definition comes from the server-side settings, so those are loaded if
             // it is not known yet.
             if (mSettings.SelectedXyStudyDef == null)
             {
                 LoadFromMapMagicSettings(aOwner);
             }
-            var lSuccess = MakeRestCall(() => { return mCmRestCmds.CoordinateMetadata(mSettings.SelectedXyStudyDef, "studydefinition"); }, (JObject aJson) => { if (aJson["Projection"] != null && aJson["Projection"].ToString() != "None") { lFalse = aJson["Projection"].ToString(); } else { lFalse = ""; } }, () => { lFalse = ""; });
-            return lFalse;
+            var lSuccess = MakeRestCall(() => { return mCmRestCmds.CoordinateMetadata(mSettings.SelectedXyStudyDef, "studydefinition"); }, (JObject aJson) => { if (aJson["Projection"] != null && aJson["Projection"].ToString() != "None") { lProjection = aJson["Projection"].ToString(); } else { lProjection = ""; } }, () => { lProjection = ""; });
+            return lProjection;
         }
 
         /// <summary>
@@ -1468,9 +1468,9 @@ namespace VelvoMex.MapMagicCMO
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (this.cl != null))
+            if (disposing && (this.components != null))
             {
-                this.cl.Dispose();
+                this.components.Dispose();
             }
             base.Dispose(disposing);
         }

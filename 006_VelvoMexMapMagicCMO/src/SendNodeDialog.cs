@@ -175,9 +175,9 @@ namespace VelvoMex.MapMagicCMO
                 DateTime defaultDate = DateTime.Now;
                 // The short date string keeps the fallback property in the same format that the
                 // pickers write.
-                string str = defaultDate.ToString("d");
-                this.UpdateProperty("FirstDate", str);
-                this.UpdateProperty("LastDate", str);
+                string defaultDateText = defaultDate.ToString("d");
+                this.UpdateProperty("FirstDate", defaultDateText);
+                this.UpdateProperty("LastDate", defaultDateText);
                 this.dt_FirstDate.Value = defaultDate;
                 this.dt_LastDate.Value = defaultDate;
             }

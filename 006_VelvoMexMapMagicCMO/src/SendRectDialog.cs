@@ -74,14 +74,14 @@ namespace VelvoMex.MapMagicCMO
 
         private void dt_FirstDate_ValueChanged(object aSender, EventArgs aE)
         {
-            // update assemblage settings and property.
+            // update settings and property.
             this.mSettings.StartDate = this.dt_FirstDate.Value;
             this.UpdateProperty("FirstDate", this.dt_FirstDate.Value.ToString("d"));
         }
 
         private void dt_LastDate_ValueChanged(object aSender, EventArgs aE)
         {
-            // update assemblage settings and property.
+            // update settings and property.
             this.mSettings.EndDate = this.dt_LastDate.Value;
             this.UpdateProperty("LastDate", this.dt_LastDate.Value.ToString("d"));
         }
@@ -180,9 +180,9 @@ namespace VelvoMex.MapMagicCMO
                 DateTime defaultDate = DateTime.Now;
                 // The short date string keeps the fallback property in the same format that the
                 // pickers write.
-                string str = defaultDate.ToString("d");
-                this.UpdateProperty("FirstDate", str);
-                this.UpdateProperty("LastDate", str);
+                string defaultDateText = defaultDate.ToString("d");
+                this.UpdateProperty("FirstDate", defaultDateText);
+                this.UpdateProperty("LastDate", defaultDateText);
                 this.dt_FirstDate.Value = defaultDate;
                 this.dt_LastDate.Value = defaultDate;
             }
@@ -209,12 +209,12 @@ namespace VelvoMex.MapMagicCMO
                 MessageBox.Show(this.Owner, "X or Y Coordinates entered in Advanced editor are invalid. Please re-enter coordinates in user controls.", "Invalid Coordininates", MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
                 // Use the defaults.
-                string str = 0.0.ToString(CultureInfo.CurrentCulture);
-                this.UpdateProperty("XMin", str);
-                this.UpdateProperty("XMax", str);
-                this.UpdateProperty("YMin", str);
-                this.UpdateProperty("YMax", str);
-                this.tb_Xmin.Text = this.tb_Xmax.Text = this.tb_Ymin.Text = this.tb_Ymax.Text = str;
+                string zeroText = 0.0.ToString(CultureInfo.CurrentCulture);
+                this.UpdateProperty("XMin", zeroText);
+                this.UpdateProperty("XMax", zeroText);
+                this.UpdateProperty("YMin", zeroText);
+                this.UpdateProperty("YMax", zeroText);
+                this.tb_Xmin.Text = this.tb_Xmax.Text = this.tb_Ymin.Text = this.tb_Ymax.Text = zeroText;
             }
 
             this.mRestParams.SetParameterXml();

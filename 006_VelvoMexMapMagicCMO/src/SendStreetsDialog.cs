@@ -211,9 +211,9 @@ namespace VelvoMex.MapMagicCMO
                 // On a bad date, both dates reset to today, so the range becomes a single day and
                 // the properties and pickers agree.
                 var now = DateTime.Now;
-                var s = now.ToString("d");
-                UpdateProperty("FirstDate", s);
-                UpdateProperty("LastDate", s);
+                var nowText = now.ToString("d");
+                UpdateProperty("FirstDate", nowText);
+                UpdateProperty("LastDate", nowText);
                 dt_FirstDate.Value = now;
                 dt_LastDate.Value = now;
             }

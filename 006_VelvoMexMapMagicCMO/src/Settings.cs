@@ -83,25 +83,25 @@ namespace VelvoMex.MapMagicCMO
                 {
                     // The unnamed value of each subkey gives the display name. The open command
                     // under shell\open\command gives the launch path.
-                    var hkcu = browserKeys.OpenSubKey(browserName)?.GetValue(null) as string;
-                    var hkcu2 = browserKeys.OpenSubKey(browserName)?.OpenSubKey("shell")?.OpenSubKey("open")?.OpenSubKey("command")?.GetValue(null) as string;
+                    var displayName = browserKeys.OpenSubKey(browserName)?.GetValue(null) as string;
+                    var openCommand = browserKeys.OpenSubKey(browserName)?.OpenSubKey("shell")?.OpenSubKey("open")?.OpenSubKey("command")?.GetValue(null) as string;
                     // A browser that lacks either its name or its command is skipped.
-                    if (hkcu != null && hkcu2 != null)
+                    if (displayName != null && openCommand != null)
                     {
                         // If two subkeys share a display name, the later command replaces the
                         // earlier one.
-                        if (!InstalledBrowsers.ContainsKey(hkcu))
+                        if (!InstalledBrowsers.ContainsKey(displayName))
                         {
-                            if (hkcu.ToUpper().Contains("edge".ToUpper()))  // Microsoft Edge
+                            if (displayName.ToUpper().Contains("edge".ToUpper()))  // Microsoft Edge
                             {
                                 hasEdge = true;
                             }
-                            InstalledBrowsers.Add(hkcu, hkcu2);
+                            InstalledBrowsers.Add(displayName, openCommand);
                         }
                         else
                         {
                             // overwrite what's already in the list
-                            InstalledBrowsers[hkcu] = hkcu2;
+                            InstalledBrowsers[displayName] = openCommand;
                         }
                     }
                 }
@@ -166,10 +166,10 @@ namespace VelvoMex.MapMagicCMO
                     }
                     try
                     {
-                        var s = RegistryKeyString(key, "MapMagicSettingsList");
+                        var settingsList = RegistryKeyString(key, "MapMagicSettingsList");
                         // Stored as one comma-joined string by WriteToRegistry. An empty string
                         // gives an empty list.
-                        MapMagicSettingsList = s.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+                        MapMagicSettingsList = settingsList.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
                     }
                     catch (Exception)
                     {
@@ -334,8 +334,8 @@ namespace VelvoMex.MapMagicCMO
 
         private string UnProtect(byte[] aDataToUnProtect)
         {
-            var d = ProtectedData.Unprotect(aDataToUnProtect, null, DataProtectionScope.CurrentUser);
-            return Encoding.ASCII.GetString(d, 0, d.Length);
+            var unprotectedBytes = ProtectedData.Unprotect(aDataToUnProtect, null, DataProtectionScope.CurrentUser);
+            return Encoding.ASCII.GetString(unprotectedBytes, 0, unprotectedBytes.Length);
         }
     }
 }

@@ -494,17 +494,17 @@ namespace VelvoMex.MapMagicCMO
             var lCmCmds = new VelvoMex.CmRestCmds(aBaseUrl + baseUrlAddition + SendDialog.RestTag, "", "", "", "", "", VersionHelper.GetVersion());
 
             // look up user groups
-            var LProgress = new ContactingServerDialog("Getting user groups...");
-            LProgress.Show(this);
+            var lProgress = new ContactingServerDialog("Getting user groups...");
+            lProgress.Show(this);
 
             var lGroupResultTask = lCmCmds.ListGroupsNh();
 
             var lGroupResult = await lGroupResultTask;
 
-            if (LProgress.InvokeRequired)
-                LProgress.Invoke((Action)delegate () { LProgress.Close(); });
+            if (lProgress.InvokeRequired)
+                lProgress.Invoke((Action)delegate () { lProgress.Close(); });
             else
-                LProgress.Close();
+                lProgress.Close();
 
             // Failure means no result, a non-OK status, or an "Error" key in the JSON. The raw
             // JSON is appended to the message.
@@ -695,9 +695,9 @@ namespace VelvoMex.MapMagicCMO
 
             // The link is opened on a thread-pool task so the dialog can close without waiting for
             // the browser.
-            var lLastLoginStateAutoLoginUrlTask = new Task(() => SendDialog.OpenLink(lBaseUrl, lAutoLoginUrl, ""));
+            var lOpenLinkTask = new Task(() => SendDialog.OpenLink(lBaseUrl, lAutoLoginUrl, ""));
 
-            lLastLoginStateAutoLoginUrlTask.Start();
+            lOpenLinkTask.Start();
 
             Close();
         }
