@@ -497,9 +497,7 @@ namespace VelvoMex.MapMagicCMO
             var lProgress = new ContactingServerDialog("Getting user groups...");
             lProgress.Show(this);
 
-            var lGroupResultTask = lCmCmds.ListGroupsNh();
-
-            var lGroupResult = await lGroupResultTask;
+            var lGroupResult = await lCmCmds.ListGroupsNh();
 
             if (lProgress.InvokeRequired)
                 lProgress.Invoke((Action)delegate () { lProgress.Close(); });
@@ -535,7 +533,7 @@ namespace VelvoMex.MapMagicCMO
 
                 var lGroups =
                     SendDialog.GetCmSqlObjects(lGroupResult.mJson["GroupList"].ToString())
-                        .ToList().Select(lObj => new { Name = lObj.Element("Name")?.Value, LoginLogo = lObj.Element("LoginLogo")?.Value }).ToList();
+                        .Select(lObj => new { Name = lObj.Element("Name")?.Value, LoginLogo = lObj.Element("LoginLogo")?.Value }).ToList();
 
                 mLoginLogoNames.Clear();
                 foreach (var lGroup in lGroups)
