@@ -33,7 +33,7 @@ namespace BrameNia
             this.uxSelectIgnoreErrors = new System.Windows.Forms.Button();
             this.uxIgnoreErrorsFile = new System.Windows.Forms.ComboBox();
             this.label1 = new System.Windows.Forms.Label();
-            this.prepareprepare = new System.Windows.Forms.OpenFileDialog();
+            this.OpenIgnoreErrorsFileDialog = new System.Windows.Forms.OpenFileDialog();
             this.uxSkipDuplicateErrors = new System.Windows.Forms.CheckBox();
             this.uxIgnoreErrorsActive = new System.Windows.Forms.CheckBox();
             this.SuspendLayout();
@@ -150,7 +150,7 @@ namespace BrameNia
             this.uxSaveLog.TabIndex = 9;
             this.uxSaveLog.Text = "Save log";
             this.uxSaveLog.UseVisualStyleBackColor = true;
-            this.uxSaveLog.Click += new System.EventHandler(this.button1_Click);
+            this.uxSaveLog.Click += new System.EventHandler(this.uxSaveLog_Click);
             // 
             // uxVelvoMexURL
             // 
@@ -198,11 +198,11 @@ namespace BrameNia
             this.label1.Text = "Ignore errors file";
             this.label1.Click += new System.EventHandler(this.uxIgnoreErrorsFilePrompt_Click);
             // 
-            // prepareprepare
+            // OpenIgnoreErrorsFileDialog
             // 
-            this.prepareprepare.DefaultExt = "txt";
-            this.prepareprepare.Filter = "TXT Files|*.txt|All files|*.*";
-            this.prepareprepare.Title = "Select ignore errors list file";
+            this.OpenIgnoreErrorsFileDialog.DefaultExt = "txt";
+            this.OpenIgnoreErrorsFileDialog.Filter = "TXT Files|*.txt|All files|*.*";
+            this.OpenIgnoreErrorsFileDialog.Title = "Select ignore errors list file";
             // 
             // uxSkipDuplicateErrors
             // 
@@ -256,7 +256,7 @@ namespace BrameNia
 
         private System.Windows.Forms.CheckBox uxSkipDuplicateErrors;
         private System.Windows.Forms.CheckBox uxIgnoreErrorsActive;
-        private System.Windows.Forms.OpenFileDialog prepareprepare;
+        private System.Windows.Forms.OpenFileDialog OpenIgnoreErrorsFileDialog;
         private System.Windows.Forms.Button uxSelectIgnoreErrors;
         private System.Windows.Forms.ComboBox uxIgnoreErrorsFile;
         private System.Windows.Forms.Label label1;

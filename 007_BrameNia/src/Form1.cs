@@ -109,7 +109,7 @@ namespace BrameNia
                 // Duplicates are also found by substring, not equality. A later message counts as
                 // a duplicate if it contains any earlier logged message in full. Only the first
                 // occurrence is logged and remembered.
-                if (mDuplicateErrorLines.Any((string ignore) => e.Message.Contains(ignore)))
+                if (mDuplicateErrorLines.Any((string logged) => e.Message.Contains(logged)))
                 {
                     mDuplicateCount++;
                     return;
@@ -172,9 +172,9 @@ namespace BrameNia
                 // empty string. Example: "  ; note" becomes "; note" and is skipped.
                 IEnumerable<string> lLines =
                     File.ReadAllLines(uxIgnoreErrorsFile.Text)
-                    .Select<string, string>((string line) => line.Trim())
-                    .Where<string>((string line) => !String.IsNullOrEmpty(line))
-                    .Where<string>((string line) => !line.StartsWith(";"));
+                    .Select((string line) => line.Trim())
+                    .Where((string line) => !String.IsNullOrEmpty(line))
+                    .Where((string line) => !line.StartsWith(";"));
 
                 mIgnoreErrorLines.AddRange(lLines);
 
@@ -279,7 +279,7 @@ namespace BrameNia
 
                 for (int i = 0; i < aLineFeeds; ++i)
                 {
-                    this.uxValidationLog.AppendText(Environment.NewLine ?? "");
+                    this.uxValidationLog.AppendText(Environment.NewLine);
                 }
             }
             finally
@@ -307,8 +307,6 @@ namespace BrameNia
             {
                 using (Process lProcess = new Process())
                 {
-                    var lPreviousCursor = System.Windows.Forms.Cursor.Current;
-
                     try
                     {
                         Cursor.Current = Cursors.WaitCursor;
@@ -328,8 +326,6 @@ namespace BrameNia
             {
                 using (Process lProcess = new Process())
                 {
-                    var lPreviousCursor = System.Windows.Forms.Cursor.Current;
-
                     try
                     {
                         Cursor.Current = Cursors.WaitCursor;
@@ -447,7 +443,7 @@ namespace BrameNia
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void uxSaveLog_Click(object sender, EventArgs e)
         {
             SaveFileDialog lDialog = new SaveFileDialog();
 
@@ -503,12 +499,12 @@ namespace BrameNia
                 }
             }
 
-            prepareprepare.InitialDirectory = lInitialFolder;
-            prepareprepare.FileName = lInitialFileName;
+            OpenIgnoreErrorsFileDialog.InitialDirectory = lInitialFolder;
+            OpenIgnoreErrorsFileDialog.FileName = lInitialFileName;
 
-            if (prepareprepare.ShowDialog() == DialogResult.OK)
+            if (OpenIgnoreErrorsFileDialog.ShowDialog() == DialogResult.OK)
             {
-                uxIgnoreErrorsFile.Text = prepareprepare.FileName;
+                uxIgnoreErrorsFile.Text = OpenIgnoreErrorsFileDialog.FileName;
             }
         }
     }
